@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Soomla.Store;
-using Soomla.Store.pdva;
+using Soomla.Store.norlavia;
 using UnityEngine;
 
 public class DefenseUnit : MonoBehaviour, IReset, IInitialize, IDamageType, IPreDeath

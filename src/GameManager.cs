@@ -859,7 +859,7 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
 
         if (!CurrentGame.currentStage.isTutorial)
         {
-            if (ResourceManager.Instance.GetVirtualGoodBalance(Soomla.Store.pdva.StoreAssets.METEOR_STRIKE_ID) <= 0)
+            if (ResourceManager.Instance.GetVirtualGoodBalance(Soomla.Store.norlavia.StoreAssets.METEOR_STRIKE_ID) <= 0)
             {
                 isSuccesCallback(false);
                 OpenStoreInMainLevel(StoreUI.StoreTabs.PowerUps);
@@ -867,7 +867,7 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
             }
             else
             {
-                StoreInventory.TakeItem(Soomla.Store.pdva.StoreAssets.METEOR_STRIKE_ID, 1);
+                StoreInventory.TakeItem(Soomla.Store.norlavia.StoreAssets.METEOR_STRIKE_ID, 1);
             }
         }
         List<GameObject> enemies = new List<GameObject>(SpawnManager.GetAllAliveEnemies());
@@ -877,7 +877,7 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
             // Trims the victim list to the first maxMeteorsAtOnce entries. The copy made on the
             // line above is what gets trimmed, so the spawn manager's own collection is left as it
             // was.
-            enemies.RemoveRange(maxMeteorsAtOnce-1, enemies.Count - maxMeteorsAtOnce);
+            enemies.RemoveRange(maxMeteorsAtOnce, enemies.Count - maxMeteorsAtOnce);
         }
 
         Singleton<UISystem>.Instance.ShowGenericUINotification("Warning Meteor Strike!", 2f, UISystem.NotificationLocation.Top);

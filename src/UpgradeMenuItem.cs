@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Soomla.Store.pdva;
+using Soomla.Store.norlavia;
 
 /// <summary>
 /// One upgrade row: shows how many of the upgrade the player owns and shows the disabled indicator

@@ -25,7 +25,7 @@ public class XPBarScript : MonoBehaviour
     void OnEnable()
     {
         ProgressionManager.updateXPPoints += HandleupdateXPPoints;
-        Soomla.Store.pdva.StoreInfoLocal.storeInfoLocalInitComplete += HandlestoreInfoLocalInitComplete;
+        Soomla.Store.norlavia.StoreInfoLocal.storeInfoLocalInitComplete += HandlestoreInfoLocalInitComplete;
 		//refresh values
         if (Singleton<ProgressionManager>.Instance.initialized)
         {
@@ -36,7 +36,7 @@ public class XPBarScript : MonoBehaviour
     void OnDisable()
     {
         ProgressionManager.updateXPPoints -= HandleupdateXPPoints;
-        Soomla.Store.pdva.StoreInfoLocal.storeInfoLocalInitComplete -= HandlestoreInfoLocalInitComplete;
+        Soomla.Store.norlavia.StoreInfoLocal.storeInfoLocalInitComplete -= HandlestoreInfoLocalInitComplete;
 
         // Fades out any running tick sound over 0.5 s when the bar is hidden.
         Singleton<AudioManager>.Instance.StopAudioSource(source, 0.5f);

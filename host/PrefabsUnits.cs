@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The pool's world prefabs: weapons, modules, enemies, ammo, lines, effects and pickups.
+/// </summary>
+public static partial class Prefabs
+{
+	static void RegisterUnits()
+	{
+	}
+}

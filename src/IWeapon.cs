@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a weapon script.
+/// </summary>
+public interface IWeapon
+{
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's IBeginDragHandler (UnityEngine.EventSystems), for running the game's scripts without Unity.
+namespace UnityEngine.EventSystems
+{
+	public interface IBeginDragHandler : IEventSystemHandler
+	{
+		void OnBeginDrag(PointerEventData eventData);
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's IDragHandler (UnityEngine.EventSystems), for running the game's scripts without Unity.
+namespace UnityEngine.EventSystems
+{
+	public interface IDragHandler : IEventSystemHandler
+	{
+		void OnDrag(PointerEventData eventData);
+	}
+}

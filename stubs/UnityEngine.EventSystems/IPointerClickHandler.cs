@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's IPointerClickHandler (UnityEngine.EventSystems), for running the game's scripts without Unity.
+namespace UnityEngine.EventSystems
+{
+	public interface IPointerClickHandler : IEventSystemHandler
+	{
+		void OnPointerClick(PointerEventData eventData);
+	}
+}

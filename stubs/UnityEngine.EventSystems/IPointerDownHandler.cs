@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's IPointerDownHandler (UnityEngine.EventSystems), for running the game's scripts without Unity.
+namespace UnityEngine.EventSystems
+{
+	public interface IPointerDownHandler : IEventSystemHandler
+	{
+		void OnPointerDown(PointerEventData eventData);
+	}
+}

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine's UnityEvent<T0> (UnityEngine.Events), for running the game's scripts without Unity.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in listeners.ToArray())
+				call(arg0);
+		}
+	}
+}

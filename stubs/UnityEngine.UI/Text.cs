@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine's Text (UnityEngine.UI), for running the game's scripts without Unity.
+namespace UnityEngine.UI
+{
+	public class Text : Graphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+	}
+}

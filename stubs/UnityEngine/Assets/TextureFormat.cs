@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's TextureFormat (UnityEngine), for running the game's scripts without Unity.
+namespace UnityEngine
+{
+	public enum TextureFormat
+	{
+		RGB24 = 3,
+		RGBA32 = 4,
+		ARGB32 = 5
+	}
+}

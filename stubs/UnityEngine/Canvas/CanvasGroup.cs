@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's CanvasGroup (UnityEngine), for running the game's scripts without Unity.
+namespace UnityEngine
+{
+	public class CanvasGroup : Component
+	{
+		public float alpha = 1f;
+		public bool interactable = true;
+		public bool blocksRaycasts = true;
+	}
+}

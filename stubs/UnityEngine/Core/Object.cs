@@ -1,0 +1,102 @@
+// Stand-in for the Unity engine's Object (UnityEngine), for running the game's scripts without Unity.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Base of everything the engine keeps. A destroyed object compares equal to null, as in Unity.
+	/// </summary>
+	public class Object
+	{
+		string objName;
+		internal bool destroyed;
+
+		#region Name and null comparison
+		public string name
+		{
+			get { Component c = this as Component; return c is not null && c.go is not null ? c.go.name : objName; }
+			set { Component c = this as Component; if (c is not null && c.go is not null) c.go.name = value; else objName = value; }
+		}
+
+		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = IsNull(a), bn = IsNull(b);
+			return an || bn ? an && bn : ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+
+		// Lists keep working by reference; only a destroyed object also equals null.
+		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
+
+		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+		#endregion
+
+		#region Destroy
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+		/// <summary>Destroys at the end of the frame, or after t seconds of game time.</summary>
+		public static void Destroy(Object obj, float t)
+		{
+			if (obj != null) Engine.ScheduleDestroy(obj, t);
+		}
+
+		public static void DestroyImmediate(Object obj)
+		{
+			if (obj != null) Engine.DestroyNow(obj);
+		}
+
+		/// <summary>The object's game object (and its children) survive scene loads.</summary>
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject;
+			if (go is null && target is Component) go = ((Component)target).go;
+			if (go is not null) go.persistent = true;
+		}
+		#endregion
+
+		#region Instantiate
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, default(Vector3), default(Quaternion)); }
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, position, rotation); }
+
+		/// <summary>The copy keeps its local pose under the new parent.</summary>
+		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, default(Vector3), default(Quaternion)); }
+
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+
+		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+		#endregion
+
+		#region Find
+		/// <summary>The first component (or game object) of the type on an object active in the hierarchy.</summary>
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (Object o in Engine.FindLive(type)) return o;
+			return null;
+		}
+
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.FindLive(type)).ToArray(); }
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (Object o in Engine.FindLive(typeof(T))) found.Add((T)o);
+			return found.ToArray();
+		}
+		#endregion
+	}
+}

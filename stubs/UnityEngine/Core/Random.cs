@@ -1,0 +1,42 @@
+// Stand-in for the Unity engine's Random (UnityEngine), for running the game's scripts without Unity.
+using System;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Seedable random numbers. Range over ints leaves out the upper bound; over floats it takes it in.
+	/// </summary>
+	public static class Random
+	{
+		static System.Random rng = new System.Random(0);
+		static int seedValue;
+
+		public static int seed { get { return seedValue; } set { InitState(value); } }
+
+		public static void InitState(int seed)
+		{
+			seedValue = seed;
+			rng = new System.Random(seed);
+		}
+
+		public static int Range(int min, int max)
+		{
+			if (min == max) return min;
+			return min < max ? rng.Next(min, max) : rng.Next(max + 1, min + 1);
+		}
+
+		public static float Range(float min, float max) { return min + (max - min) * value; }
+
+		/// <summary>From 0 to 1, both included.</summary>
+		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				double angle = rng.NextDouble() * 2 * Math.PI, radius = Math.Sqrt(value);
+				return new Vector2((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)));
+			}
+		}
+	}
+}

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine's RequireComponent (UnityEngine), for running the game's scripts without Unity.
+using System;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// AddComponent adds the named components first when the object lacks them.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+	}
+}

@@ -1,0 +1,55 @@
+// Stand-in for the Unity engine's Color (UnityEngine), for running the game's scripts without Unity.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+
+		#region Named colours
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
+		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
+		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
+		public static Color yellow { get { return new Color(1f, 0.9215686f, 0.01568628f, 1f); } }
+		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+		public static Color gray { get { return grey; } }
+		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+		#endregion
+
+		public static Color Lerp(Color a, Color b, float t)
+		{
+			t = Math.Clamp(t, 0f, 1f);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
+		#region Operators
+		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
+		public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
+		public static bool operator ==(Color x, Color y)
+		{
+			return MathF.Abs(x.r - y.r) < 1E-05f && MathF.Abs(x.g - y.g) < 1E-05f && MathF.Abs(x.b - y.b) < 1E-05f && MathF.Abs(x.a - y.a) < 1E-05f;
+		}
+		public static bool operator !=(Color x, Color y) { return !(x == y); }
+		#endregion
+
+		public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
+		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+		}
+	}
+}

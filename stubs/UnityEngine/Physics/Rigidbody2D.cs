@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine's Rigidbody2D (UnityEngine), for running the game's scripts without Unity.
+// Physics2D.Simulate moves each active body by its velocity; there are no forces, gravity or resolution.
+namespace UnityEngine
+{
+	public class Rigidbody2D : Component
+	{
+		public Vector2 velocity;
+		// Kept for the inspector; every body is moved by its velocity
+		public bool isKinematic;
+
+		internal override void OnEngineEnable() { Physics2D.Add(this); }
+		internal override void OnEngineDisable() { Physics2D.Remove(this); }
+	}
+}

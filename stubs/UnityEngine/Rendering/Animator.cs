@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine's Animator (UnityEngine), for running the game's scripts without Unity.
+// There are no animation clips; the animator remembers the triggers it was given, in order.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		public List<string> triggers = new List<string>();
+
+		public string lastTrigger { get { return triggers.Count > 0 ? triggers[triggers.Count - 1] : null; } }
+
+		public void SetTrigger(string name) { triggers.Add(name); }
+	}
+}

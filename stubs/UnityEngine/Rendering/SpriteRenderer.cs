@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine's SpriteRenderer (UnityEngine), for running the game's scripts without Unity.
+namespace UnityEngine
+{
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+	}
+}
