@@ -51,12 +51,6 @@ public class PlanetSystemDetails : Singleton<PlanetSystemDetails>, IInitCallBack
 		doc.LoadXml(Resources.Load<TextAsset>("XMLFiles/PlanetSystemDetails").text);
 		XmlElement root = doc.DocumentElement;
 
-		// XMLEncrypter leaves a single text node under the root when the file is encrypted.
-		if (root.ChildNodes.Count <= 1)
-		{
-			root.InnerXml = XMLEncrypter.Decrypt(root.InnerText);
-		}
-
 		foreach (XmlElement systemElem in root.GetElementsByTagName("PlanetarySystem"))
 		{
 			PDVA_PlanetarySystem system = new PDVA_PlanetarySystem();

@@ -4,14 +4,5 @@ namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
 	{
-		public static EventSystem current { get; set; }
-
-		void OnEnable() { current = this; }
-
-		void OnDisable()
-		{
-			if (current == this)
-				current = null;
-		}
 	}
 }

@@ -7,10 +7,7 @@ namespace UnityEngine.EventSystems
 		public Vector2 position;
 		public Vector2 pressPosition;
 		public Vector2 delta;
-		public GameObject pointerPress;
-		public GameObject pointerEnter;
 
-		public PointerEventData() { }
 		public PointerEventData(EventSystem eventSystem) { }
 	}
 }

@@ -4,7 +4,5 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
-		public int sortingOrder;
-		public Camera worldCamera;
 	}
 }

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 
 		/// <summary>The program's folder, which holds the Resources folder.</summary>
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+		public static string dataPath { get; private set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
 
 		public static string persistentDataPath { get; private set; } = defaultPersistentPath;
 
@@ -34,8 +34,9 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 
-		internal static void Reset(string path)
+		internal static void Reset(string path, string data)
 		{
+			dataPath = data ?? AppContext.BaseDirectory.TrimEnd('/', '\\');
 			loadedLevelName = "";
 			loadedLevel = 0;
 			persistentDataPath = path ?? defaultPersistentPath;

@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		#region Driver
 		/// <summary>Destroys everything and forgets scenes, time, random seed and the PlayerPrefs cache.</summary>
-		public static void Reset(string persistentDataPath = null)
+		public static void Reset(string persistentDataPath = null, string dataPath = null)
 		{
 			hold = 0;
 			inFrame = loading = false;
@@ -64,7 +64,7 @@ namespace UnityEngine
 			Time.Reset();
 			Random.InitState(0);
 			Input.mousePosition = default(Vector3);
-			Application.Reset(persistentDataPath);
+			Application.Reset(persistentDataPath, dataPath);
 			PlayerPrefs.Reset();
 			if (OnReset != null) OnReset();
 		}

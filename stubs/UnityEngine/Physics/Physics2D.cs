@@ -50,7 +50,7 @@ namespace UnityEngine
 			foreach (Collider2D c in colliders)
 			{
 				RaycastHit2D hit;
-				if (InMask(c, layerMask) && Cross(c, start, end, out hit) && (best.collider == null || hit.fraction < best.fraction))
+				if (InMask(c, layerMask) && Cross(c, start, end, out hit) && (best.collider == null || hit.distance < best.distance))
 					best = hit;
 			}
 			return best;
@@ -66,7 +66,7 @@ namespace UnityEngine
 				if (InMask(c, layerMask) && Cross(c, start, end, out hit))
 					hits.Add(hit);
 			}
-			hits.Sort((x, y) => x.fraction.CompareTo(y.fraction));
+			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits.ToArray();
 		}
 
@@ -92,9 +92,7 @@ namespace UnityEngine
 				if (t < 0f || t > 1f)
 					return false;
 			}
-			Vector2 p = start + d * t;
-			hit = new RaycastHit2D { collider = c, point = p, fraction = t, distance = d.magnitude * t,
-				normal = t == 0f ? -d.normalized : (p - c.worldCenter).normalized };
+			hit = new RaycastHit2D { collider = c, point = start + d * t, distance = d.magnitude * t };
 			return true;
 		}
 
@@ -110,15 +108,10 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = -1)
-		{
-			Collider2D[] found = OverlapCircleAll(point, radius, layerMask);
-			return found.Length > 0 ? found[0] : null;
-		}
-
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1)
 		{
-			return OverlapCircle(point, 0f, layerMask);
+			Collider2D[] found = OverlapCircleAll(point, 0f, layerMask);
+			return found.Length > 0 ? found[0] : null;
 		}
 		#endregion
 

@@ -5,13 +5,8 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
-		// Share of the cast's length at the hit (0..1)
-		public float fraction { get; internal set; }
 
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		// Kept for the inspector; every body is moved by its velocity
-		public bool isKinematic;
 
 		internal override void OnEngineEnable() { Physics2D.Add(this); }
 		internal override void OnEngineDisable() { Physics2D.Remove(this); }

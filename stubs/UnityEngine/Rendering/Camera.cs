@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly List<Camera> cameras = new List<Camera>();
 
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 
 		// The enabled camera tagged MainCamera, else the first enabled camera
 		public static Camera main
@@ -23,8 +22,6 @@ namespace UnityEngine
 				return cameras.Count > 0 ? cameras[0] : null;
 			}
 		}
-
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// World units per pixel
 		float unitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
