@@ -12,7 +12,7 @@ namespace UnityEngine.UI
 
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (isActiveAndEnabled && IsInteractable())
+			if (isActiveAndEnabled && interactable)
 				onClick.Invoke();
 		}
 	}

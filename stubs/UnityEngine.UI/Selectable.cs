@@ -6,7 +6,5 @@ namespace UnityEngine.UI
 		public bool interactable = true;
 		public ColorBlock colors = ColorBlock.defaultColorBlock;
 		public Graphic targetGraphic;
-
-		public bool IsInteractable() { return interactable; }
 	}
 }

@@ -1,33 +1,16 @@
 // Stand-in for the Unity engine's Toggle (UnityEngine.UI), for running the game's scripts without Unity.
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public class ToggleEvent : UnityEvent<bool> { }
+		public bool isOn;
 
-		public ToggleEvent onValueChanged = new ToggleEvent();
-
-		bool on;
-
-		// Raises onValueChanged when the value changes
-		public bool isOn
-		{
-			get { return on; }
-			set
-			{
-				if (on == value)
-					return;
-				on = value;
-				onValueChanged.Invoke(on);
-			}
-		}
-
+		// A click flips it, when enabled on an active object and interactable
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (isActiveAndEnabled && IsInteractable())
+			if (isActiveAndEnabled && interactable)
 				isOn = !isOn;
 		}
 	}

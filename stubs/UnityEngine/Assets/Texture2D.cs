@@ -4,15 +4,10 @@ namespace UnityEngine
 {
 	public class Texture2D : Texture
 	{
-		public TextureFormat format;
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
 
 		// PNG only: signature, then the IHDR chunk with big-endian width and height

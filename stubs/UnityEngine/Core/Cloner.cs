@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -91,11 +92,27 @@ namespace UnityEngine
 
 		static bool Copyable(Type t)
 		{
-			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEvent).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
 			return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false)
 				&& !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System");
+		}
+
+		// A listener on an object of the copied hierarchy, or a lambda holding one, is pointed at the copy.
+		static Delegate Rebind(Delegate call, Dictionary<object, object> map)
+		{
+			object target = call.Target, mapped;
+			if (target == null) return call;
+			if (map.TryGetValue(target, out mapped)) return Delegate.CreateDelegate(call.GetType(), mapped, call.Method);
+			if (!target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false)) return call;
+			object closure = RuntimeHelpers.GetUninitializedObject(target.GetType());
+			foreach (FieldInfo f in target.GetType().GetFields(Declared))
+			{
+				object v = f.GetValue(target);
+				f.SetValue(closure, v != null && map.TryGetValue(v, out mapped) ? mapped : v);
+			}
+			return Delegate.CreateDelegate(call.GetType(), closure, call.Method);
 		}
 
 		static object CopyValue(object value, Dictionary<object, object> map)
@@ -104,6 +121,12 @@ namespace UnityEngine
 			object mapped;
 			if (value is Object) return map.TryGetValue(value, out mapped) ? mapped : value;
 			Type t = value.GetType();
+			if (value is UnityEvent)
+			{
+				UnityEvent e = (UnityEvent)Activator.CreateInstance(t, true);
+				foreach (UnityAction call in ((UnityEvent)value).listeners) e.listeners.Add((UnityAction)Rebind(call, map));
+				return e;
+			}
 			if (value is Array)
 			{
 				Array a = (Array)value, n = Array.CreateInstance(t.GetElementType(), a.Length);

@@ -28,15 +28,7 @@ namespace UnityEngine
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 		#endregion
 
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Math.Clamp(t, 0f, 1f);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
 		#region Operators
-		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-		public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
 		public static bool operator ==(Color x, Color y)
 		{
 			return MathF.Abs(x.r - y.r) < 1E-05f && MathF.Abs(x.g - y.g) < 1E-05f && MathF.Abs(x.b - y.b) < 1E-05f && MathF.Abs(x.a - y.a) < 1E-05f;

@@ -55,15 +55,6 @@ namespace UnityEngine
 			return current + d / m * maxDistanceDelta;
 		}
 
-		public static float Angle(Vector2 from, Vector2 to)
-		{
-			return Vector3.Angle(from, to);
-		}
-
-		public static Vector2 ClampMagnitude(Vector2 v, float maxLength)
-		{
-			return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
-		}
 		#endregion
 
 		#region Operators

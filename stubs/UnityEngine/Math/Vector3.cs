@@ -69,19 +69,6 @@ namespace UnityEngine
 			return inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
 		}
 
-		// Unsigned angle in degrees
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float d = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (d < 1E-15f)
-				return 0f;
-			return MathF.Acos(Math.Clamp(Dot(from, to) / d, -1f, 1f)) * 57.29578f;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 v, float maxLength)
-		{
-			return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
-		}
 		#endregion
 
 		#region Operators

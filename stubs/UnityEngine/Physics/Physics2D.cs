@@ -126,6 +126,8 @@ namespace UnityEngine
 
 			Collider2D[] cs = colliders.ToArray();
 			Rigidbody2D[] rbs = Array.ConvertAll(cs, c => c.attachedRigidbody);
+			Vector2[] centers = Array.ConvertAll(cs, c => c.worldCenter);
+			float[] radii = Array.ConvertAll(cs, c => c.worldRadius);
 			List<Collider2D> started = new List<Collider2D>();
 			for (int i = 0; i < cs.Length; i++)
 			{
@@ -133,9 +135,9 @@ namespace UnityEngine
 				{
 					if (rbs[i] == rbs[j])
 						continue;
-					float reach = cs[i].worldRadius + cs[j].worldRadius;
+					float reach = radii[i] + radii[j];
 					long key = Key(cs[i], cs[j]);
-					if ((cs[i].worldCenter - cs[j].worldCenter).sqrMagnitude <= reach * reach)
+					if ((centers[i] - centers[j]).sqrMagnitude <= reach * reach)
 					{
 						if (touching.Add(key))
 						{
