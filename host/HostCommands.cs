@@ -137,7 +137,13 @@ public class HostCommands
 			method.Invoke(component, args);
 			return;
 		}
-		throw new ArgumentException("no method " + parts[1]);
+		// An inspector call can also set a property, such as a slider's value
+		PropertyInfo property = component.GetType().GetProperty(target[1]);
+		if (property == null || parts.Length < 3)
+		{
+			throw new ArgumentException("no method " + parts[1]);
+		}
+		property.SetValue(component, ConvertArgument(parts[2], property.PropertyType));
 	}
 
 	static object ConvertArgument(string text, Type type)

@@ -9,9 +9,20 @@ public class ObjectData : MonoBehaviour
 	MonoBehaviour[] monos;
 
 	/// <summary>
-	/// Called when the unit is placed on a pod; takes in the scripts on the object and its children.
+	/// Called when the unit is placed on a pod; takes in the scripts on the object and its children
+	/// and starts the unit (its DefenseUnit, the IInitialize on the root; modules have none).
 	/// </summary>
 	public void Initialize()
+	{
+		CacheMonos();
+		IInitialize unit = GetComponent<IInitialize>();
+		if (unit != null)
+		{
+			unit.Initialize();
+		}
+	}
+
+	void CacheMonos()
 	{
 		monos = GetComponentsInChildren<MonoBehaviour>(true);
 		Singleton<GameManager>.Instance.RegisterObjectData(gameObject, this);
@@ -24,7 +35,7 @@ public class ObjectData : MonoBehaviour
 	{
 		if (monos == null)
 		{
-			Initialize();
+			CacheMonos();
 		}
 		for (int i = 0; i < monos.Length; i++)
 		{

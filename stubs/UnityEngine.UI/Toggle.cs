@@ -1,11 +1,30 @@
 // Stand-in for the Unity engine's Toggle (UnityEngine.UI), for running the game's scripts without Unity.
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public bool isOn;
+		public class ToggleEvent : UnityEvent<bool> { }
+
+		public ToggleEvent onValueChanged = new ToggleEvent();
+
+		[SerializeField] bool on;
+
+		// A change is reported to the listeners
+		public bool isOn
+		{
+			get { return on; }
+			set
+			{
+				if (on != value)
+				{
+					on = value;
+					onValueChanged.Invoke(on);
+				}
+			}
+		}
 
 		// A click flips it, when enabled on an active object and interactable
 		public void OnPointerClick(PointerEventData eventData)

@@ -92,7 +92,7 @@ namespace UnityEngine
 
 		static bool Copyable(Type t)
 		{
-			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEvent).IsAssignableFrom(t)) return true;
+			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
 			return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false)
@@ -121,10 +121,10 @@ namespace UnityEngine
 			object mapped;
 			if (value is Object) return map.TryGetValue(value, out mapped) ? mapped : value;
 			Type t = value.GetType();
-			if (value is UnityEvent)
+			if (value is UnityEventBase)
 			{
-				UnityEvent e = (UnityEvent)Activator.CreateInstance(t, true);
-				foreach (UnityAction call in ((UnityEvent)value).listeners) e.listeners.Add((UnityAction)Rebind(call, map));
+				UnityEventBase e = (UnityEventBase)Activator.CreateInstance(t, true);
+				foreach (Delegate call in ((UnityEventBase)value).listeners) e.listeners.Add(Rebind(call, map));
 				return e;
 			}
 			if (value is Array)
