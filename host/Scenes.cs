@@ -160,14 +160,13 @@ public static class Scenes
 		Build.Add<UITouchControl>(Build.Obj("SwipeArea", game, true));
 		ModuleSlot(ui.SlotsRight, "CrystalSlot", "CrystalModule", 50, 0);
 
-		for (int i = 1; i <= 3; i++)
-		{
-			Lane(i, (i - 2) * 3f);
-		}
+		// A weapon sees straight up its lane, so each weapon pod sits on one
 		GameObject pods = Build.Obj("Pods", world, true);
 		for (int i = 1; i <= 4; i++)
 		{
-			Pod(pods, "WeaponPod" + i, new Vector3(-4.5f + (i - 1) * 3f, -2.5f, 0), GUIPodScript.PodType.WeaponPod);
+			float x = -4.5f + (i - 1) * 3f;
+			Lane(i, x);
+			Pod(pods, "WeaponPod" + i, new Vector3(x, -2.5f, 0), GUIPodScript.PodType.WeaponPod);
 		}
 		Pod(pods, "ModulePod1", new Vector3(-7f, -3.5f, 0), GUIPodScript.PodType.ModulePod);
 

@@ -13,10 +13,37 @@ public class GeneralPool : Singleton<GeneralPool>
 	Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 	Dictionary<string, List<GameObject>> inactiveItems = new Dictionary<string, List<GameObject>>();
 	Dictionary<GameObject, string> prefabNameOfItem = new Dictionary<GameObject, string>();
+	List<GameObject> itemsOut = new List<GameObject>();
 
 	void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
+	}
+
+	void OnEnable()
+	{
+		LevelLoader.beforeLevelLoad += HandlebeforeLevelLoad;
+	}
+
+	void OnDisable()
+	{
+		LevelLoader.beforeLevelLoad -= HandlebeforeLevelLoad;
+	}
+
+	/// <summary>
+	/// Items still out when a level loads come back, so nothing of one level lives on in the next.
+	/// Items destroyed with their level are skipped.
+	/// </summary>
+	void HandlebeforeLevelLoad(string level)
+	{
+		foreach (GameObject item in itemsOut.ToArray())
+		{
+			if (item != null)
+			{
+				returnItemToPool(item);
+			}
+		}
+		itemsOut.Clear();
 	}
 
 	#region Registration
@@ -65,6 +92,7 @@ public class GeneralPool : Singleton<GeneralPool>
 		}
 		item.name = name;
 		item.SetActive(true);
+		itemsOut.Add(item);
 		return item;
 	}
 
@@ -83,6 +111,7 @@ public class GeneralPool : Singleton<GeneralPool>
 		{
 			return;
 		}
+		itemsOut.Remove(item);
 
 		// Reset while still active, so the resets can still use the object
 		IReset[] resets = item.GetComponentsInChildren<IReset>(true);
