@@ -45,6 +45,7 @@ public class HostCommands
 			case "up":
 			case "enter":
 			case "exit":
+			case "drag":
 				Pointer(parts[0], rest);
 				break;
 			case "call":
@@ -69,7 +70,7 @@ public class HostCommands
 
 	static GameObject Find(string path)
 	{
-		GameObject go = Engine.FindByPath(path);
+		GameObject go = path.IndexOf('[') < 0 ? Engine.FindByPath(path) : FindIndexed(path.Split('/'));
 		if (go == null)
 		{
 			throw new ArgumentException("no object at " + path);
@@ -78,21 +79,59 @@ public class HostCommands
 	}
 
 	/// <summary>
+	/// For list entries that share a name: "Items/UpgradeMenuItem[2]" is the second active child of
+	/// that name, as show lists them.
+	/// </summary>
+	static GameObject FindIndexed(string[] names)
+	{
+		GameObject root = Engine.FindByPath(names[0]);
+		Transform t = root != null ? root.transform : null;
+		for (int i = 1; i < names.Length && t != null; i++)
+		{
+			string name = names[i];
+			int n = 1;
+			int bracket = name.IndexOf('[');
+			if (bracket >= 0)
+			{
+				n = int.Parse(name.Substring(bracket + 1, name.Length - bracket - 2));
+				name = name.Substring(0, bracket);
+			}
+			Transform next = null;
+			for (int c = 0; c < t.childCount && next == null; c++)
+			{
+				Transform child = t.GetChild(c);
+				if (child.name == name && child.gameObject.activeInHierarchy && --n == 0)
+				{
+					next = child;
+				}
+			}
+			t = next;
+		}
+		return t != null ? t.gameObject : null;
+	}
+
+	/// <summary>
 	/// A pointer event at the object's screen position, or over a second object when one is named
-	/// ("up Slot/0 Pods/Pod1" releases a drag over a pod).
+	/// ("up Slot/0 Pods/Pod1" releases a drag over a pod; "drag SwipeArea Pods/Pod1" drags from the
+	/// first object to the second, a swipe).
 	/// </summary>
 	void Pointer(string kind, string rest)
 	{
 		string[] paths = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		GameObject go = Find(paths[0]);
 		GameObject over = paths.Length > 1 ? Find(paths[1]) : go;
-		Vector3 screen = Camera.main != null ? Camera.main.WorldToScreenPoint(over.transform.position) : over.transform.position;
+		Vector3 screen = ScreenPoint(over);
 		Engine.SetMousePosition(screen);
 		PointerEventData data = new PointerEventData(null);
 		data.position = screen;
-		data.pressPosition = screen;
+		data.pressPosition = kind == "drag" ? ScreenPoint(go) : screen;
+		data.delta = data.position - data.pressPosition;
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 		{
+			if (kind == "drag" && mb is IBeginDragHandler)
+				((IBeginDragHandler)mb).OnBeginDrag(data);
+			if (kind == "drag" && mb is IDragHandler)
+				((IDragHandler)mb).OnDrag(data);
 			if (kind == "click" && mb is IPointerClickHandler)
 				((IPointerClickHandler)mb).OnPointerClick(data);
 			else if (kind == "down" && mb is IPointerDownHandler)
@@ -104,6 +143,11 @@ public class HostCommands
 			else if (kind == "exit" && mb is IPointerExitHandler)
 				((IPointerExitHandler)mb).OnPointerExit(data);
 		}
+	}
+
+	static Vector3 ScreenPoint(GameObject go)
+	{
+		return Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
 	}
 
 	/// <summary>
@@ -199,6 +243,10 @@ public class HostCommands
 		Button button = t.GetComponent<Button>();
 		if (button != null && !button.interactable)
 			sb.Append(" (disabled)");
+		// Ships, units and shields: health and where they are
+		DefenseSystem defense = t.GetComponent<DefenseSystem>();
+		if (defense != null)
+			sb.Append(" [hp ").Append(defense.Health).Append('/').Append(defense.MaxHealth).Append(" at ").Append(t.position.x.ToString("0.0", CultureInfo.InvariantCulture)).Append(',').Append(t.position.y.ToString("0.0", CultureInfo.InvariantCulture)).Append(']');
 		output.WriteLine(sb.ToString());
 		for (int i = 0; i < t.childCount; i++)
 		{

@@ -53,7 +53,10 @@ public static partial class Prefabs
 		Build.Add<DeathSystem>(shieldPrefab).explosionName = "";
 		Build.Add<DamageSystem>(shieldPrefab);
 		Build.Add<ObjectData>(shieldPrefab);
-		Build.Circle(shieldPrefab, 0.8f, 0, true);
+		// On a ship its circle joins the ship's body, so it stays inside the smallest hull (0.35):
+		// a wider one would crash into a weapon before the hull does, spending the shield that should
+		// take the hull's crash
+		Build.Circle(shieldPrefab, 0.3f, 0, true);
 
 		// A power-up button of the upgrade menu (UI)
 		GameObject item = Build.Prefab("UpgradeItem", Tags.GameTags.UpgradeItem, true);

@@ -136,7 +136,6 @@ public static class Scenes
 	/// </summary>
 	static void BuildMainLevel()
 	{
-		Camera();
 		GeneralHelperMethods h;
 		GameObject game = Menu("GameCanvas", out h);
 		Build.Button("Pause", game, h.PauseGame);
@@ -170,10 +169,11 @@ public static class Scenes
 		}
 		Pod(pods, "ModulePod1", new Vector3(-7f, -3.5f, 0), GUIPodScript.PodType.ModulePod);
 
+		// The planet fills the bottom of the screen: a big circle whose top every lane reaches
 		GameObject planet = Build.Obj("Planet");
 		planet.tag = Tags.GameTags.Planet2D.ToString();
-		planet.transform.position = new Vector3(0, -5.5f, 0);
-		Build.Circle(planet, 1.5f, 0, true);
+		planet.transform.position = new Vector3(0, -24.5f, 0);
+		Build.Circle(planet, 20f, 0, true);
 
 		Build.Add<LevelEndHandler>(Build.Obj("LevelEndHandler"));
 		Build.Add<VELTEREL_ObjectivesManager>(Build.Obj("ObjectivesManager"));

@@ -34,12 +34,14 @@ public class ResourceManager : Singleton<ResourceManager>
 	{
 		GameManager.loadStageParameters += HandleloadStageParameters;
 		StoreEvents.OnGoodBalanceChanged += HandleGoodBalanceChanged;
+		UITouchControl.uiSwipe += HandleuiSwipe;
 	}
 
 	void OnDisable()
 	{
 		GameManager.loadStageParameters -= HandleloadStageParameters;
 		StoreEvents.OnGoodBalanceChanged -= HandleGoodBalanceChanged;
+		UITouchControl.uiSwipe -= HandleuiSwipe;
 	}
 
 	void HandleloadStageParameters(PDVA_PlanetStageProperties stageProps)
@@ -91,6 +93,16 @@ public class ResourceManager : Singleton<ResourceManager>
 	{
 		power -= amount;
 		RaiseUpdate(ResourceType.Power);
+	}
+
+	// Every swipe of the stage passes here (so one subscriber is always there); each production
+	// module it passes over gives up what it holds
+	void HandleuiSwipe(Vector2 swipeValue, Vector2 startPos, Vector2 delta)
+	{
+		foreach (ResourceProductionUnit unit in FindObjectsOfType<ResourceProductionUnit>())
+		{
+			unit.CollectIfSwiped(swipeValue);
+		}
 	}
 
 	void RaiseUpdate(ResourceType resourceType)

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// On the PowerModule and CrystalModule buildings. Once placed on a module pod it produces its
-/// resource every cycle, up to maxStored; a swipe across the module collects what it holds.
+/// resource every cycle, up to maxStored; a swipe across the module collects what it holds
+/// (ResourceManager passes each swipe on).
 /// Sold, it stops, tells the pods (informSellOfModule) and goes back to the pool.
 /// </summary>
 public class ResourceProductionUnit : MonoBehaviour, IReset
@@ -24,13 +25,11 @@ public class ResourceProductionUnit : MonoBehaviour, IReset
 	void OnEnable()
 	{
 		GUIPodScript.slotItemDropped += HandleslotItemDropped;
-		UITouchControl.uiSwipe += HandleuiSwipe;
 	}
 
 	void OnDisable()
 	{
 		GUIPodScript.slotItemDropped -= HandleslotItemDropped;
-		UITouchControl.uiSwipe -= HandleuiSwipe;
 	}
 
 	void HandleslotItemDropped(GameObject droppedObj)
@@ -51,7 +50,7 @@ public class ResourceProductionUnit : MonoBehaviour, IReset
 		}
 	}
 
-	void HandleuiSwipe(Vector2 swipeValue, Vector2 startPos, Vector2 delta)
+	public void CollectIfSwiped(Vector2 swipeValue)
 	{
 		Vector2 swipeWorldPos = Camera.main.ScreenToWorldPoint(swipeValue);
 		if (stored > 0 && Vector2.Distance(swipeWorldPos, transform.position) <= collectRadius)

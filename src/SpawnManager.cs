@@ -29,6 +29,7 @@ public static class SpawnManager
 	{
 		GameManager.loadStageParameters += HandleloadStageParameters;
 		GameManager.startSpawningEnemies += HandlestartSpawningEnemies;
+		GameManager.letTheGameBegin += HandleletTheGameBegin;
 		EnemySpawner.enemySpawned += HandleenemySpawned;
 		Enemy.enemyDeath += HandleenemyDeath;
 	}
@@ -44,6 +45,18 @@ public static class SpawnManager
 		enemiesLeftToSpawn = 0;
 		motherShipToSend = null;
 		stageRunning = false;
+	}
+
+	/// <summary>
+	/// A stage with pre-assigned weapons has no unit select menu to start play: its enemies come as
+	/// soon as the game begins.
+	/// </summary>
+	static void HandleletTheGameBegin()
+	{
+		if (CurrentGame.currentStageProps.isPreAssignWeapons)
+		{
+			Singleton<GameManager>.Instance.StartSpawningEnemiesEvent();
+		}
 	}
 
 	/// <summary>

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Info panel ("UIGenericInfo" pool item): a heading and a text, closed by its button (Close),
-/// which then runs the caller's onClose.
+/// which then runs the caller's onClose. Back in the pool it is blank again.
 /// </summary>
-public class UIGenericInfo : MonoBehaviour
+public class UIGenericInfo : MonoBehaviour, IReset
 {
 	public Text HeadingText;
 	public Text InfoText;
@@ -40,5 +40,11 @@ public class UIGenericInfo : MonoBehaviour
 		{
 			callback();
 		}
+	}
+
+	public void ResetToDefaults()
+	{
+		HeadingText.text = string.Empty;
+		InfoText.text = string.Empty;
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +21,34 @@ public abstract class HostTest : IDisposable
 		Console.SetOut(Log);
 		commands = new HostCommands(Log);
 		Engine.Reset(SaveDir);
+		DropDestroyedListeners();
 		Scenes.RegisterAll();
+	}
+
+	/// <summary>
+	/// Objects of the last test that subscribed to a game's static event for good (the store loaders
+	/// do, in Awake) are destroyed now; a new game does not hear from them.
+	/// </summary>
+	static void DropDestroyedListeners()
+	{
+		foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				Delegate handlers = type.ContainsGenericParameters ? null : field.GetValue(null) as Delegate;
+				if (handlers == null)
+				{
+					continue;
+				}
+				foreach (Delegate handler in handlers.GetInvocationList())
+				{
+					if (handler.Target is UnityEngine.Object && (UnityEngine.Object)handler.Target == null)
+					{
+						field.SetValue(null, handlers = Delegate.Remove(handlers, handler));
+					}
+				}
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,0 +1,84 @@
+using Soomla.Store;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Job 7: a click on a pod holding a weapon opens its power-ups menu; a power-up used takes one from
+/// the store, works for its duration and locks its button; selling refunds a fifth and frees the pod.
+/// </summary>
+public class PowerUpTests : HostTest
+{
+	const string Pod = "WorldCanvas/Pods/WeaponPod1";
+	const string Rows = "WorldCanvas/UpgradeMenuUp/Upgrades/Items/";
+
+	/// <summary>
+	/// The test level with four weapons picked, and a Turret (50 crystals, 20 power) placed on the
+	/// first pod.
+	/// </summary>
+	DefenseUnit StartWithATurret()
+	{
+		Boot();
+		string units = "click GeneralPool/UnitSelectMenu/Units/Items/";
+		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3",
+			units + "Turret", units + "LaserTurret", units + "FireCannon", units + "EMPCannon",
+			"click GeneralPool/UnitSelectMenu/Defend", "run 1",
+			"down GameCanvas/SlotsLeft/0", "exit GameCanvas/SlotsLeft/0", "up GameCanvas/SlotsLeft/0 " + Pod, "run 1");
+		return Find(Pod).GetComponent<GUIPodScript>().placedUnit.GetComponent<DefenseUnit>();
+	}
+
+	string OpenMenu()
+	{
+		return Run("enter " + Pod, "click " + Pod, "show WorldCanvas/UpgradeMenuUp");
+	}
+
+	[Fact]
+	public void APowerUpUsedFromThePodsMenuTakesOneAndLocksAndSellingRefundsAFifthAndFreesThePod()
+	{
+		DefenseUnit turret = StartWithATurret();
+		StoreInventory.GiveItem("double_damage_upg", 2);
+		Assert.Contains("Count \"2\"", OpenMenu());
+
+		Run("click " + Rows + "UpgradeMenuItem/Icon/UpgradeItem", "run 0.5");
+		Assert.True(turret.isDoubleDamage);
+		Assert.Equal(1, StoreInventory.GetItemBalance("double_damage_upg"));
+		string shown = OpenMenu();
+		Assert.Contains("Count \"1\"", shown);
+		Assert.Contains("Cooldown \"15\"", shown);
+
+		Assert.Contains("Crystals \"250\"", Run("show GameCanvas/Crystals"));
+		Run("click WorldCanvas/UpgradeMenuUp/Sell", "run 1");
+		Assert.Contains("Crystals \"260\"", Run("show GameCanvas/Crystals"));
+		Assert.Contains("Power \"184\"", Run("show GameCanvas/Power"));
+		Assert.False(turret.gameObject.activeInHierarchy);
+		Assert.False(Find(Pod).GetComponent<GUIPodScript>().isOccupied);
+	}
+
+	#region Durations and cooldowns
+	/// <summary>
+	/// Each power-up (the rows in the order of UnitDetails.xml) works for the Turret's duration of it,
+	/// its button ignores clicks until the cooldown is over, and its stat is logged.
+	/// </summary>
+	[Theory]
+	[InlineData(1, "double_damage_upg", 15, "STAT_DD_USED")]
+	[InlineData(2, "double_rate_upg", 15, "STAT_DR_USED")]
+	[InlineData(3, "shield_upg", 10, "STAT_SHIELD_USED")]
+	public void APowerUpLastsItsDurationAndItsButtonIsLockedUntilItsCooldownEnds(int row, string id, int duration, string stat)
+	{
+		DefenseUnit turret = StartWithATurret();
+		UpgradableUnit upgradable = turret.GetComponent<UpgradableUnit>();
+		StoreInventory.GiveItem(id, 2);
+		string item = Rows + "UpgradeMenuItem[" + row + "]/Icon/UpgradeItem";
+		OpenMenu();
+		Run("click " + item, "run " + (duration - 1));
+		Assert.True(turret.isDoubleDamage || turret.isDoubleRate || turret.isShield);
+		Assert.Equal(1, upgradable.GetCurrentCoolDownOfUpgrade(id));
+
+		OpenMenu();
+		Run("click " + item, "run 1.5");
+		Assert.False(turret.isDoubleDamage || turret.isDoubleRate || turret.isShield);
+		Assert.Equal(0, upgradable.GetCurrentCoolDownOfUpgrade(id));
+		Assert.Equal(1, StoreInventory.GetItemBalance(id));
+		Assert.Equal(1, PlayerPrefs.GetInt(stat, 0));
+	}
+	#endregion
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Job 3: a stage played from the unit select menu to the won or failed menu, and a stage with
+/// pre-assigned weapons.
+/// </summary>
+public class StageTests : HostTest
+{
+	const string Units = "click GeneralPool/UnitSelectMenu/Units/Items/";
+
+	/// <summary>
+	/// The test level (stage 1 of Eudora: 4 slots, 6 enemies with the mothership last) with the
+	/// weapons picked in this order.
+	/// </summary>
+	void StartTestLevel(params string[] picks)
+	{
+		Boot();
+		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3");
+		foreach (string unit in picks)
+		{
+			Run(Units + unit);
+		}
+	}
+
+	void Place(string slot, string pod)
+	{
+		Run("down GameCanvas/" + slot, "click GameCanvas/" + slot, "enter WorldCanvas/Pods/" + pod, "click WorldCanvas/Pods/" + pod);
+	}
+
+	static bool Shown(string path)
+	{
+		GameObject go = Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
+	[Fact]
+	public void WithAWeaponOnEveryLaneTheStageIsWonWithItsRewardAndSavedAsComplete()
+	{
+		StartTestLevel("Turret", "LaserTurret", "FireCannon", "RocketLauncher");
+		Run("click GeneralPool/UnitSelectMenu/Defend");
+		// The turret slot recharges in 5 seconds
+		Place("SlotsLeft/0", "WeaponPod1");
+		Place("SlotsLeft/1", "WeaponPod2");
+		Run("run 5.5");
+		Place("SlotsLeft/0", "WeaponPod3");
+		Run("run 5.5");
+		Place("SlotsLeft/0", "WeaponPod4");
+
+		string shown = Run("run 32", "show GeneralPool/LevelWonMenu", "show GameCanvas/Progress");
+		Assert.Contains("Amount \"50\"", shown);
+		Assert.Contains("Progress [7/7]", shown);
+		Assert.True(Singleton<GameDataManager>.Instance.GetStageCompletionStatus("EudoraS1", DifficultyLevel.name.Normal));
+	}
+
+	[Fact]
+	public void WithNoWeaponPlacedAnEnemyReachesThePlanetAndTheStageIsLost()
+	{
+		StartTestLevel("Turret", "LaserTurret", "FireCannon", "RocketLauncher");
+		string shown = Run("click GeneralPool/UnitSelectMenu/Defend", "run 4.5", "show GeneralPool", "show GameCanvas/Progress");
+		Assert.Contains("SpawnManager: 5 enemies (value 50) on 4 lanes, then mothership1", shown);
+		Assert.Contains("\"Enemy Spaceships Approaching!\"", shown);
+		Assert.Contains("Progress [1/7]", shown);
+
+		shown = Run("run 36", "show GeneralPool/LevelFailedMenu");
+		Assert.Contains("Info \"Aliens invaded our Planet!\"", shown);
+		Assert.False(Shown("GeneralPool/LevelWonMenu"));
+		Assert.False(Singleton<GameDataManager>.Instance.GetStageCompletionStatus("EudoraS1", DifficultyLevel.name.Normal));
+	}
+
+	/// <summary>
+	/// As many picks as slots, each into the next free slot; locked units and picks beyond the
+	/// slots are refused.
+	/// </summary>
+	[Fact]
+	public void UnitSelectTakesAsManyUnlockedWeaponsAsThereAreSlotsThenOffersDefend()
+	{
+		StartTestLevel("Turret", "LaserTurret", "FireCannon");
+		Assert.Contains("Remaining \"1 Remaining\"", Run("show GeneralPool/UnitSelectMenu"));
+		Assert.False(Find("GeneralPool/UnitSelectMenu/Defend").GetComponent<Button>().interactable);
+		Run(Units + "ReboundTurret");
+		Assert.Contains("Remaining \"1 Remaining\"", Run("show GeneralPool/UnitSelectMenu"));
+
+		Run(Units + "EMPCannon", Units + "RocketLauncher");
+		Assert.Contains("Remaining \"Defend!\"", Run("show GeneralPool/UnitSelectMenu"));
+		Assert.True(Find("GeneralPool/UnitSelectMenu/Defend").GetComponent<Button>().interactable);
+		Assert.False(Shown("GeneralPool/UnitSelectMenu/Units/Items/RocketLauncher/CheckMark"));
+		Assert.Equal("Turret", Find("GameCanvas/SlotsLeft/0").GetComponent<UIUnitSlot>().UnitName);
+	}
+
+	/// <summary>
+	/// Stage 2 of Eudora (reached by Continue after stage 1) fills its slots itself and sends its
+	/// enemies without a unit select menu.
+	/// </summary>
+	[Fact]
+	public void AStageWithPreAssignedWeaponsFillsItsSlotsAndSendsItsEnemies()
+	{
+		Boot();
+		CurrentGame.currentStage = Singleton<PlanetSystemDetails>.Instance.GetPlanetStage("EudoraS1");
+		Singleton<GameDataManager>.Instance.SetCurrentLevelComplete();
+		Run("click MainMenu/Continue", "run 1", "click GeneralPool/PlanetPlayMenu/Play", "run 2");
+		Assert.Equal("EudoraS2", CurrentGame.currentStage.ID);
+		Assert.Equal("LaserTurret", Find("GameCanvas/SlotsLeft/0").GetComponent<UIUnitSlot>().UnitName);
+		Assert.False(Shown("GeneralPool/UnitSelectMenu"));
+
+		Run("run 8");
+		Assert.NotEmpty(SpawnManager.CurrentAliveEnemies);
+	}
+}
