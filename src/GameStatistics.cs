@@ -12,16 +12,6 @@ public class GameStatistics : Singleton<GameStatistics>
 
 	Dictionary<string, GameStat> stats = new Dictionary<string, GameStat>();
 
-	/// <summary>
-	/// Wins counted per difficulty; Extreme is the one the achievements call Insane. Normal wins
-	/// are not counted, as nothing waits for them.
-	/// </summary>
-	static readonly Dictionary<DifficultyLevel.name, string> winStatIDs = new Dictionary<DifficultyLevel.name, string>
-	{
-		{ DifficultyLevel.name.Hard, "STAT_HARD_WIN_COUNT" },
-		{ DifficultyLevel.name.Extreme, "STAT_INSANE_WIN_COUNT" }
-	};
-
 	public void LogIncreasingStat(string statID, int amount)
 	{
 		GameStat stat = GetStat(statID);
@@ -36,17 +26,20 @@ public class GameStatistics : Singleton<GameStatistics>
 
 	public void LogLevelWonStat(DifficultyLevel.name difficulty)
 	{
-		if (winStatIDs.ContainsKey(difficulty))
-		{
-			LogIncreasingStat(winStatIDs[difficulty], 1);
-		}
+		LogIncreasingStat("STAT_" + StatName(difficulty) + "_WIN_COUNT", 1);
+	}
+
+	public void LogLevelLostStat(DifficultyLevel.name difficulty)
+	{
+		LogIncreasingStat("STAT_" + StatName(difficulty) + "_LOST_COUNT", 1);
 	}
 
 	/// <summary>
-	/// Losses are not counted: no achievement or objective reads them.
+	/// Extreme is the difficulty the achievements call Insane.
 	/// </summary>
-	public void LogLevelLostStat(DifficultyLevel.name difficulty)
+	static string StatName(DifficultyLevel.name difficulty)
 	{
+		return difficulty == DifficultyLevel.name.Extreme ? "INSANE" : difficulty.ToString().ToUpper();
 	}
 
 	GameStat GetStat(string statID)

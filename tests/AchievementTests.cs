@@ -48,6 +48,19 @@ public class AchievementTests : HostTest
 		Assert.Contains("ID=\"" + GreenThumb + "\" achieved=\"False\"", File.ReadAllText(Path.Combine(SaveDir, "GameData.xml")));
 	}
 
+	/// <summary>
+	/// The win stats the difficulty achievements wait for; Extreme is the one they call Insane.
+	/// </summary>
+	[Theory]
+	[InlineData(DifficultyLevel.name.Hard, "STAT_HARD_WIN_COUNT")]
+	[InlineData(DifficultyLevel.name.Extreme, "STAT_INSANE_WIN_COUNT")]
+	public void AWinCountsForTheAchievementsOfItsDifficulty(DifficultyLevel.name difficulty, string statID)
+	{
+		Boot();
+		Singleton<GameStatistics>.Instance.LogLevelWonStat(difficulty);
+		Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(statID, 0));
+	}
+
 	#region Achievement criteria
 	/// <summary>
 	/// How many requests reach Google Play for the stat counts the amounts add up to, and the flag
