@@ -8,12 +8,6 @@ using Xunit;
 /// </summary>
 public class EnemyTests : HostTest
 {
-	void OpenTestLevel()
-	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 1");
-	}
-
 	// What a shot of this type does on hitting the ship
 	static void Hit(Enemy enemy, int damage, DamageSystem.DamageType type)
 	{
@@ -23,12 +17,8 @@ public class EnemyTests : HostTest
 	[Fact]
 	public void TheStagesShipsComeDownTheirLanesAndTheMothershipTurnsTheUnitsAndTheMusic()
 	{
-		Boot();
-		string units = "click GeneralPool/UnitSelectMenu/Units/Items/";
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3",
-			units + "Turret", units + "LaserTurret", units + "FireCannon", units + "EMPCannon",
-			"click GeneralPool/UnitSelectMenu/Defend",
-			"down GameCanvas/SlotsLeft/0", "up GameCanvas/SlotsLeft/0", "click WorldCanvas/Pods/WeaponPod4", "run 25");
+		BeginTestLevel();
+		Run("down GameCanvas/SlotsLeft/0", "up GameCanvas/SlotsLeft/0", "click WorldCanvas/Pods/WeaponPod4", "run 25");
 
 		Enemy mothership = null;
 		foreach (GameObject ship in SpawnManager.CurrentAliveEnemies)

@@ -61,6 +61,37 @@ public abstract class HostTest : IDisposable
 	}
 
 	/// <summary>
+	/// Boots and opens the test level (stage 1 of Eudora), its objectives dialog closed and its unit
+	/// select menu filled.
+	/// </summary>
+	protected void OpenTestLevel()
+	{
+		Boot();
+		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3");
+	}
+
+	/// <summary>
+	/// Picks the weapons in the unit select menu, in this order.
+	/// </summary>
+	protected void Pick(params string[] weapons)
+	{
+		foreach (string weapon in weapons)
+		{
+			Run("click GeneralPool/UnitSelectMenu/Units/Items/" + weapon);
+		}
+	}
+
+	/// <summary>
+	/// The test level begun, with four weapons picked.
+	/// </summary>
+	protected void BeginTestLevel()
+	{
+		OpenTestLevel();
+		Pick("Turret", "LaserTurret", "FireCannon", "EMPCannon");
+		Run("click GeneralPool/UnitSelectMenu/Defend");
+	}
+
+	/// <summary>
 	/// Typed commands, as the host reads them; returns what they printed.
 	/// </summary>
 	protected string Run(params string[] lines)

@@ -14,11 +14,8 @@ public class MeteorStrikeTests : HostTest
 	// The test level's five scouts are all out 12 s after "Defend"
 	void StartTestLevelWithItsEnemiesOut()
 	{
-		Boot();
-		string units = "click GeneralPool/UnitSelectMenu/Units/Items/";
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3",
-			units + "Turret", units + "LaserTurret", units + "FireCannon", units + "EMPCannon",
-			"click GeneralPool/UnitSelectMenu/Defend", "run 12");
+		BeginTestLevel();
+		Run("run 12");
 	}
 
 	string CallAndConfirm()

@@ -8,12 +8,6 @@ using Xunit;
 /// </summary>
 public class NavigationTests : HostTest
 {
-	void StartTestLevel()
-	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 1");
-	}
-
 	static bool Shown(string path)
 	{
 		GameObject go = Find(path);
@@ -65,7 +59,7 @@ public class NavigationTests : HostTest
 	[InlineData("call GameCanvas GeneralHelperMethods.ShowMainLevelTutorial", "click GeneralPool/MainGameTutorialInfo/Close", 1f, false)]
 	public void PausingStopsTimeAndUnpausingRestartsIt(string pause, string resume, float scaleAtOnce, bool withMenu)
 	{
-		StartTestLevel();
+		OpenTestLevel();
 		Run(pause);
 		Assert.Equal(scaleAtOnce, Time.timeScale);
 		Run("run 0.1");
@@ -89,7 +83,7 @@ public class NavigationTests : HostTest
 	[InlineData("MainMenu", "Scene_Main_Menu")]
 	public void LeavingFromThePauseMenuLoadsALevel(string button, string level)
 	{
-		StartTestLevel();
+		OpenTestLevel();
 		GameObject stage = Find("GameCanvas");
 		Run("click GameCanvas/Pause", "click GeneralPool/PauseMenu/" + button, "run 1");
 		Assert.Equal(level, Application.loadedLevelName);

@@ -10,11 +10,6 @@ public class ObjectiveTests : HostTest
 	const string Failed = "GeneralPool/LevelFailedMenu";
 
 	// The test level is stage 1 of Eudora, whose objective is "Build no more than 6 weapons".
-	void StartTestLevel()
-	{
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 1");
-	}
-
 	static bool StageLost()
 	{
 		GameObject menu = Find(Failed);
@@ -48,8 +43,7 @@ public class ObjectiveTests : HostTest
 	[InlineData("STAT_WEAPON_BUILD_COUNT", "6|1", false)]
 	public void OnlyTheObjectivesStatGoingOverItsLimitInOnePlayLosesTheStage(string statID, string plays, bool lost)
 	{
-		Boot();
-		StartTestLevel();
+		OpenTestLevel();
 		string[] stagePlays = plays.Split('|');
 		for (int i = 0; i < stagePlays.Length; i++)
 		{

@@ -7,8 +7,6 @@ using Xunit;
 /// </summary>
 public class PlacementTests : HostTest
 {
-	const string Units = "click GeneralPool/UnitSelectMenu/Units/Items/";
-
 	/// <summary>
 	/// The test level (300 crystals, 200 power, four weapon pods and a module pod) with Turret (50
 	/// crystals, 20 power, recharging in 5 s) in slot 0, FireCannon (100, 40) in slot 1, then
@@ -17,9 +15,8 @@ public class PlacementTests : HostTest
 	/// </summary>
 	void StartTestLevel(bool begin = true)
 	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3",
-			Units + "Turret", Units + "FireCannon", Units + "RocketLauncher", Units + "LaserTurret");
+		OpenTestLevel();
+		Pick("Turret", "FireCannon", "RocketLauncher", "LaserTurret");
 		if (begin)
 		{
 			Run("click GeneralPool/UnitSelectMenu/Defend", "run 0.5");
@@ -108,7 +105,7 @@ public class PlacementTests : HostTest
 		Assert.False(Find("GeneralPool/UnitSelectMenu/Units/Items/Turret/CheckMark").activeSelf);
 		Assert.Null(Find("GameCanvas/SlotsLeft/0").GetComponent<UIUnitSlot>().UnitName);
 
-		Run(Units + "SpaceMine");
+		Pick("SpaceMine");
 		Assert.Contains("Remaining \"Defend!\"", Run("show GeneralPool/UnitSelectMenu"));
 		Assert.Equal("SpaceMine", Find("GameCanvas/SlotsLeft/0").GetComponent<UIUnitSlot>().UnitName);
 	}

@@ -17,12 +17,8 @@ public class PowerUpTests : HostTest
 	/// </summary>
 	DefenseUnit StartWithATurret()
 	{
-		Boot();
-		string units = "click GeneralPool/UnitSelectMenu/Units/Items/";
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3",
-			units + "Turret", units + "LaserTurret", units + "FireCannon", units + "EMPCannon",
-			"click GeneralPool/UnitSelectMenu/Defend", "run 1",
-			"down GameCanvas/SlotsLeft/0", "exit GameCanvas/SlotsLeft/0", "up GameCanvas/SlotsLeft/0 " + Pod, "run 1");
+		BeginTestLevel();
+		Run("run 1", "down GameCanvas/SlotsLeft/0", "exit GameCanvas/SlotsLeft/0", "up GameCanvas/SlotsLeft/0 " + Pod, "run 1");
 		return Find(Pod).GetComponent<GUIPodScript>().placedUnit.GetComponent<DefenseUnit>();
 	}
 

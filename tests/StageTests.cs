@@ -8,7 +8,6 @@ using Xunit;
 /// </summary>
 public class StageTests : HostTest
 {
-	const string Units = "click GeneralPool/UnitSelectMenu/Units/Items/";
 
 	/// <summary>
 	/// The test level (stage 1 of Eudora: 4 slots, 6 enemies with the mothership last) with the
@@ -16,12 +15,8 @@ public class StageTests : HostTest
 	/// </summary>
 	void StartTestLevel(params string[] picks)
 	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3");
-		foreach (string unit in picks)
-		{
-			Run(Units + unit);
-		}
+		OpenTestLevel();
+		Pick(picks);
 	}
 
 	void Place(string slot, string pod)
@@ -79,10 +74,10 @@ public class StageTests : HostTest
 		StartTestLevel("Turret", "LaserTurret", "FireCannon");
 		Assert.Contains("Remaining \"1 Remaining\"", Run("show GeneralPool/UnitSelectMenu"));
 		Assert.False(Find("GeneralPool/UnitSelectMenu/Defend").GetComponent<Button>().interactable);
-		Run(Units + "ReboundTurret");
+		Pick("ReboundTurret");
 		Assert.Contains("Remaining \"1 Remaining\"", Run("show GeneralPool/UnitSelectMenu"));
 
-		Run(Units + "EMPCannon", Units + "RocketLauncher");
+		Pick("EMPCannon", "RocketLauncher");
 		Assert.Contains("Remaining \"Defend!\"", Run("show GeneralPool/UnitSelectMenu"));
 		Assert.True(Find("GeneralPool/UnitSelectMenu/Defend").GetComponent<Button>().interactable);
 		Assert.False(Shown("GeneralPool/UnitSelectMenu/Units/Items/RocketLauncher/CheckMark"));

@@ -65,8 +65,7 @@ public class StoreTests : HostTest
 	[Fact]
 	public void TheStoreInAStagePausesItWithoutTheWeaponsTabUntilClosed()
 	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 1");
+		OpenTestLevel();
 		Assert.Contains("Weapons (disabled)", Run("call GameCanvas GeneralHelperMethods.OpenInAppStoreInMainLevel", "run 1", "show " + Store + "/Tabs"));
 		Assert.Equal(0f, Time.timeScale);
 

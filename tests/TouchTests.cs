@@ -8,7 +8,6 @@ using Xunit;
 /// </summary>
 public class TouchTests : HostTest
 {
-	const string Items = "GeneralPool/UnitSelectMenu/Units/Items/";
 	const string Slot = "GameCanvas/SlotsRight/CrystalSlot";
 	const string Pods = "WorldCanvas/Pods/";
 
@@ -20,13 +19,12 @@ public class TouchTests : HostTest
 	[Fact]
 	public void ASwipeOverAProducingCrystalModuleCollectsItsStock()
 	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 3");
+		OpenTestLevel();
 		// A swipe with no module anywhere goes nowhere
 		Assert.DoesNotContain("error", Run("drag GameCanvas/SwipeArea " + Pods + "ModulePod1"));
 
-		Run("click " + Items + "Turret", "click " + Items + "LaserTurret", "click " + Items + "FireCannon",
-			"click " + Items + "EMPCannon", "click GeneralPool/UnitSelectMenu/Defend", "run 1",
+		Pick("Turret", "LaserTurret", "FireCannon", "EMPCannon");
+		Run("click GeneralPool/UnitSelectMenu/Defend", "run 1",
 			"down " + Slot, "exit " + Slot, "up " + Slot + " " + Pods + "ModulePod1", "run 10.5");
 		int before = Crystals;
 		Run("drag GameCanvas/SwipeArea " + Pods + "WeaponPod1");

@@ -8,15 +8,6 @@ using Xunit;
 public class WeaponTests : HostTest
 {
 	/// <summary>
-	/// The test level up to its unit select menu: the pods take units and no enemy comes yet.
-	/// </summary>
-	void OpenTestLevel()
-	{
-		Boot();
-		Run("click MainMenu/TestLevel", "run 3", "click GeneralPool/UIGenericInfo/Close", "run 1");
-	}
-
-	/// <summary>
 	/// A unit from the pool dropped on a weapon pod, as a unit slot does when released over it.
 	/// </summary>
 	internal static GameObject Place(string unit, int pod)
