@@ -126,6 +126,12 @@ public class HostCommands
 		data.position = screen;
 		data.pressPosition = kind == "drag" ? ScreenPoint(go) : screen;
 		data.delta = data.position - data.pressPosition;
+		if (over != go)
+		{
+			// The pointer moved onto the other object on its way
+			foreach (IPointerEnterHandler handler in over.GetComponents<IPointerEnterHandler>())
+				handler.OnPointerEnter(data);
+		}
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 		{
 			if (kind == "drag" && mb is IBeginDragHandler)
