@@ -34,13 +34,11 @@ public class AudioManager : Singleton<AudioManager>
 
 	void Awake()
 	{
-		if (masterMixer == null)
-		{
-			masterMixer = new AudioMixer();
-			masterMixer.exposedParameters.Add("masterVol", 0f);
-			masterMixer.exposedParameters.Add("musicVol", 0f);
-			masterMixer.exposedParameters.Add("sfxVol", 0f);
-		}
+		// The mixer asset, with the volumes it exposes
+		masterMixer = new AudioMixer();
+		masterMixer.exposedParameters.Add("masterVol", 0f);
+		masterMixer.exposedParameters.Add("musicVol", 0f);
+		masterMixer.exposedParameters.Add("sfxVol", 0f);
 		// The settings menu's slider minimum (-25) mutes (-80).
 		float music = PlayerPrefs.GetFloat("MusicVolume", 0f);
 		float sfx = PlayerPrefs.GetFloat("SFXVolume", 0f);
@@ -152,7 +150,7 @@ public class AudioManager : Singleton<AudioManager>
 		trackIndex++;
 		if (trackIndex >= playlist.Count)
 		{
-			if (!loopPlaylist || playlist.Count == 0)
+			if (!loopPlaylist)
 			{
 				playlist = null;
 				musicSource.Stop();

@@ -26,10 +26,7 @@ public class DeathSystem : MonoBehaviour
 	/// </summary>
 	public void RegisterItemDropper(ItemDropper dropper)
 	{
-		if (!itemDroppers.Contains(dropper))
-		{
-			itemDroppers.Add(dropper);
-		}
+		itemDroppers.Add(dropper);
 	}
 
 	public void Die()
@@ -44,11 +41,8 @@ public class DeathSystem : MonoBehaviour
 		if (explosionName != "")
 		{
 			GameObject explFX = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.FX, explosionName);
-			if (explFX != null)
-			{
-				explFX.transform.position = transform.position;
-				explFX.GetComponent<Explosion>().Explode();
-			}
+			explFX.transform.position = transform.position;
+			explFX.GetComponent<Explosion>().Explode();
 		}
 
 		for (int i = 0; i < itemDroppers.Count; i++)

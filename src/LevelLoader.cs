@@ -12,7 +12,7 @@ public class LevelLoader : Singleton<LevelLoader>
 {
 	public static event Action<string> beforeLevelLoad;
 
-	// The loading cover (inspector field); with none, levels load without a fade.
+	// The loading cover (inspector field)
 	public LevelLoading loadingScreen;
 
 	public bool isLoadComplete = true;
@@ -44,7 +44,7 @@ public class LevelLoader : Singleton<LevelLoader>
 		isLoadComplete = false;
 		Time.timeScale = 1;
 
-		if (showLoadingScreen && loadingScreen != null)
+		if (showLoadingScreen)
 		{
 			loadingScreen.ShowLoading(() => {
 				StartCoroutine(Load(level, true));

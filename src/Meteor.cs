@@ -30,10 +30,6 @@ public class Meteor : MonoBehaviour
 
 	void Update()
 	{
-		if (target == null)
-		{
-			return;
-		}
 		if (!target.activeInHierarchy)
 		{
 			Finish();
@@ -50,7 +46,6 @@ public class Meteor : MonoBehaviour
 
 	void Finish()
 	{
-		target = null;
 		Singleton<GeneralPool>.Instance.returnItemToPool(gameObject);
 	}
 }

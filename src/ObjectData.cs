@@ -14,7 +14,9 @@ public class ObjectData : MonoBehaviour
 	/// </summary>
 	public void Initialize()
 	{
-		CacheMonos();
+		monos = GetComponentsInChildren<MonoBehaviour>(true);
+		Singleton<GameManager>.Instance.RegisterObjectData(gameObject, this);
+
 		IInitialize unit = GetComponent<IInitialize>();
 		if (unit != null)
 		{
@@ -22,21 +24,11 @@ public class ObjectData : MonoBehaviour
 		}
 	}
 
-	void CacheMonos()
-	{
-		monos = GetComponentsInChildren<MonoBehaviour>(true);
-		Singleton<GameManager>.Instance.RegisterObjectData(gameObject, this);
-	}
-
 	/// <summary>
-	/// The first script of type T on the unit, or null.
+	/// The first script of type T on the unit, or null. Read once the unit is placed.
 	/// </summary>
 	public MonoBehaviour GetMonoOfType<T>() where T : MonoBehaviour
 	{
-		if (monos == null)
-		{
-			CacheMonos();
-		}
 		for (int i = 0; i < monos.Length; i++)
 		{
 			if (monos[i] is T)

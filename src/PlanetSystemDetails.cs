@@ -169,10 +169,6 @@ public class PlanetSystemDetails : Singleton<PlanetSystemDetails>, IInitCallBack
 	public PDVA_PlanetStage GetNextStage(string stageID)
 	{
 		PDVA_PlanetarySystem system = GetPlanetarySystemForStageID(stageID);
-		if (system == null)
-		{
-			return null;
-		}
 		int next = system.stages.FindIndex(s => s.ID == stageID) + 1;
 		return next < system.stages.Count ? system.stages[next] : null;
 	}
@@ -198,8 +194,7 @@ public class PlanetSystemDetails : Singleton<PlanetSystemDetails>, IInitCallBack
 
 	public PDVA_PlanetStage GetPlanetStage(string stageID)
 	{
-		PDVA_PlanetarySystem system = GetPlanetarySystemForStageID(stageID);
-		return system == null ? null : system.stages.Find(s => s.ID == stageID);
+		return GetPlanetarySystemForStageID(stageID).stages.Find(s => s.ID == stageID);
 	}
 
 	/// <summary>

@@ -51,7 +51,7 @@ public class ProgressionManager : Singleton<ProgressionManager>
 
 	/// <summary>
 	/// Counted on the helper's cumulative table: its closed form (GetLevelForXP) is off by one just
-	/// below some level starts (3475 XP gives 7, where 7 starts at 3500) and undefined below 25 XP.
+	/// below some level starts (3475 XP gives 7, where 7 starts at 3500).
 	/// </summary>
 	static int LevelIndexForXP(int xp)
 	{

@@ -20,7 +20,6 @@ public class ResourceProductionUnit : MonoBehaviour, IReset
 	public float collectRadius = 0.5f;
 
 	int stored;
-	bool producing;
 
 	void OnEnable()
 	{
@@ -34,9 +33,8 @@ public class ResourceProductionUnit : MonoBehaviour, IReset
 
 	void HandleslotItemDropped(GameObject droppedObj)
 	{
-		if (droppedObj == gameObject && !producing)
+		if (droppedObj == gameObject)
 		{
-			producing = true;
 			StartCoroutine(Produce());
 		}
 	}
@@ -87,7 +85,6 @@ public class ResourceProductionUnit : MonoBehaviour, IReset
 	public void ResetToDefaults()
 	{
 		StopAllCoroutines();
-		producing = false;
 		stored = 0;
 	}
 }

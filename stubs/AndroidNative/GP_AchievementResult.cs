@@ -5,10 +5,9 @@ public class GP_AchievementResult : Result
 {
 	public string achievementId;
 
-	public GP_AchievementResult(string achievementId, bool isSuccess, string message)
+	public GP_AchievementResult(string achievementId, bool isSuccess)
 	{
 		this.achievementId = achievementId;
 		this.isSuccess = isSuccess;
-		this.message = message;
 	}
 }

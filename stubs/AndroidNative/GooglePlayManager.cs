@@ -39,7 +39,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		Debug.Log("Google Play: achievement " + achievementId + " " + what + " failed, not signed in");
 		if (ActionAchievementUpdated != null)
-			ActionAchievementUpdated(new GP_AchievementResult(achievementId, false, "not signed in"));
+			ActionAchievementUpdated(new GP_AchievementResult(achievementId, false));
 	}
 	#endregion
 }

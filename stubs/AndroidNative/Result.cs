@@ -4,6 +4,5 @@ namespace SA.Common.Models
 	public class Result
 	{
 		public bool isSuccess;
-		public string message;
 	}
 }

@@ -5,14 +5,12 @@ namespace Soomla.Store
 	public class MarketItem
 	{
 		public string ProductId;
-		public double Price;
 		public string MarketPriceAndCurrency = string.Empty;
 		public string MarketDescription = string.Empty;
 
-		public MarketItem(string productId, double price)
+		public MarketItem(string productId)
 		{
 			ProductId = productId;
-			Price = price;
 		}
 	}
 }

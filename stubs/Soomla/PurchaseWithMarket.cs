@@ -7,7 +7,7 @@ namespace Soomla.Store
 
 		public PurchaseWithMarket(string productId, double price)
 		{
-			MarketItem = new MarketItem(productId, price);
+			MarketItem = new MarketItem(productId);
 		}
 	}
 }

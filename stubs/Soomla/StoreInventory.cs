@@ -50,7 +50,7 @@ namespace Soomla.Store
 			PurchaseWithVirtualItem price = pvi.PurchaseType as PurchaseWithVirtualItem;
 			if (price == null)
 			{
-				SoomlaStore.BuyMarketItem(((PurchaseWithMarket)pvi.PurchaseType).MarketItem.ProductId, string.Empty);
+				Debug.Log("Soomla: market purchase of " + ((PurchaseWithMarket)pvi.PurchaseType).MarketItem.ProductId + " not paid");
 				return;
 			}
 			if (GetItemBalance(price.TargetItemId) < price.Amount)
@@ -73,8 +73,6 @@ namespace Soomla.Store
 			StoreInfo.items.TryGetValue(itemId, out item);
 			if (item is VirtualGood)
 				StoreEvents.OnGoodBalanceChanged((VirtualGood)item, balance, added);
-			else if (item is VirtualCurrency)
-				StoreEvents.OnCurrencyBalanceChanged((VirtualCurrency)item, balance, added);
 		}
 	}
 }

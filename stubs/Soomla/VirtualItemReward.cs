@@ -4,14 +4,12 @@ namespace Soomla
 	public class VirtualItemReward
 	{
 		public string ID;
-		public string Name;
 		public string AssociatedItemId;
 		public int Amount;
 
 		public VirtualItemReward(string rewardId, string name, string associatedItemId, int amount)
 		{
 			ID = rewardId;
-			Name = name;
 			AssociatedItemId = associatedItemId;
 			Amount = amount;
 		}

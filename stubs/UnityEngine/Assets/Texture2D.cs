@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Texture2D (UnityEngine), for running the game's scripts without Unity.
-// Pixels are not kept; LoadImage reads the size from a PNG header.
+// Pixels are not kept; LoadImage reads the width from a PNG header.
 namespace UnityEngine
 {
 	public class Texture2D : Texture
@@ -7,7 +7,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
-			this.height = height;
 		}
 
 		// PNG only: signature, then the IHDR chunk with big-endian width and height
@@ -20,7 +19,6 @@ namespace UnityEngine
 				if (data[i] != sig[i])
 					return false;
 			width = ReadInt(data, 16);
-			height = ReadInt(data, 20);
 			return true;
 		}
 

@@ -13,18 +13,12 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get; internal set; } = "";
 
-		public static int loadedLevel { get; internal set; }
-
-		public static bool isPlaying { get { return true; } }
-
 		/// <summary>The program's folder, which holds the Resources folder.</summary>
 		public static string dataPath { get; private set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
 
 		public static string persistentDataPath { get; private set; } = defaultPersistentPath;
 
 		public static void LoadLevel(string name) { Engine.LoadScene(name); }
-
-		public static void LoadLevel(int index) { Engine.LoadScene(index); }
 
 		public static void Quit()
 		{
@@ -38,7 +32,6 @@ namespace UnityEngine
 		{
 			dataPath = data ?? AppContext.BaseDirectory.TrimEnd('/', '\\');
 			loadedLevelName = "";
-			loadedLevel = 0;
 			persistentDataPath = path ?? defaultPersistentPath;
 		}
 	}

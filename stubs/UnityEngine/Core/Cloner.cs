@@ -19,7 +19,7 @@ namespace UnityEngine
 		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly engineAssembly = typeof(Object).Assembly;
 
-		internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original, Transform parent)
 		{
 			GameObject source = original as GameObject;
 			if (source is null && original is Component) source = ((Component)original).go;
@@ -35,11 +35,6 @@ namespace UnityEngine
 					if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 				copy.name = source.name + "(Clone)";
 				if (parent != null) copy.tr.SetParent(parent, false);
-				if (setPose)
-				{
-					copy.tr.position = position;
-					copy.tr.rotation = rotation;
-				}
 			}
 			finally { Engine.hold--; }
 			Engine.Refresh(copy);

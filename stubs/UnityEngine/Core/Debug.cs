@@ -10,12 +10,8 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-
 		public static void LogError(object message) { Console.WriteLine(message); }
 
 		public static void LogException(Exception exception) { Console.WriteLine(exception); }
-
-		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 	}
 }

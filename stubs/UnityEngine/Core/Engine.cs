@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		static readonly List<Object> pendingDestroys = new List<Object>();
-		static readonly List<(Object obj, double at)> timedDestroys = new List<(Object, double)>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static string pendingLoad;
@@ -58,7 +57,6 @@ namespace UnityEngine
 			invokes.Clear();
 			pendingStart.Clear();
 			pendingDestroys.Clear();
-			timedDestroys.Clear();
 			scenes.Clear();
 			QuitRequested = false;
 			Time.Reset();
@@ -77,8 +75,6 @@ namespace UnityEngine
 			pendingLoad = name;
 			if (!inFrame && !loading) RunPendingLoads();
 		}
-
-		public static void LoadScene(int index) { LoadScene(index >= 0 && index < scenes.Count ? scenes[index].name : "#" + index); }
 
 		public static void Step(float dt)
 		{
@@ -169,8 +165,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.finished);
 			foreach (var call in invokes.ToArray())
 				if (call.at <= Time.now && invokes.Remove(call) && call.target != null) Send(call.target, call.method);
-			foreach (var d in timedDestroys.ToArray())
-				if (d.at <= Time.now && timedDestroys.Remove(d)) ScheduleDestroy(d.obj, 0f);
 		}
 
 		static void RunPendingLoads()
@@ -199,7 +193,6 @@ namespace UnityEngine
 				foreach (GameObject go in objects.ToArray())
 					if (!go.destroyed && go.tr.parentT is null && !go.persistent) DestroyNow(go);
 				Application.loadedLevelName = name;
-				Application.loadedLevel = index;
 				hold++;
 				try { scenes[index].build(); }
 				finally { hold--; }
@@ -302,10 +295,9 @@ namespace UnityEngine
 		#endregion
 
 		#region Destroy
-		internal static void ScheduleDestroy(Object obj, float t)
+		internal static void ScheduleDestroy(Object obj)
 		{
-			if (t > 0f) timedDestroys.Add((obj, Time.now + t));
-			else if (!pendingDestroys.Contains(obj)) pendingDestroys.Add(obj);
+			if (!pendingDestroys.Contains(obj)) pendingDestroys.Add(obj);
 		}
 
 		static void FlushDestroys()

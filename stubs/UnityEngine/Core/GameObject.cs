@@ -67,8 +67,7 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(type))
 				return type == typeof(RectTransform) && !(tr is RectTransform) ? tr.SwapTo(new RectTransform()) : tr;
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			return c;
@@ -171,14 +170,6 @@ namespace UnityEngine
 				if (!go.destroyed && go.tag == tag && go.activeInHierarchy) found.Add(go);
 			return found.ToArray();
 		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		#endregion
 	}
 }

@@ -30,12 +30,6 @@ namespace UnityEngine
 			if (routine != null) routine.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.ToArray())
-				if (c.routine == routine) c.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray()) c.Stop();
@@ -45,12 +39,6 @@ namespace UnityEngine
 		#region Invoke
 		/// <summary>Calls the named method after time seconds of game time.</summary>
 		public void Invoke(string methodName, float time) { Engine.invokes.Add((this, methodName, Time.now + time)); }
-
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this)); }
-
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName); }
-
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName); }
 		#endregion
 
 		public static void print(object message) { Debug.Log(message); }

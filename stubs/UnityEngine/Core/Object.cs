@@ -40,17 +40,10 @@ namespace UnityEngine
 		#endregion
 
 		#region Destroy
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-		/// <summary>Destroys at the end of the frame, or after t seconds of game time.</summary>
-		public static void Destroy(Object obj, float t)
+		/// <summary>Destroys at the end of the frame.</summary>
+		public static void Destroy(Object obj)
 		{
-			if (obj != null) Engine.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj != null) Engine.DestroyNow(obj);
+			if (obj != null) Engine.ScheduleDestroy(obj);
 		}
 
 		/// <summary>The object's game object (and its children) survive scene loads.</summary>
@@ -63,16 +56,12 @@ namespace UnityEngine
 		#endregion
 
 		#region Instantiate
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, default(Vector3), default(Quaternion)); }
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
 
 		/// <summary>The copy keeps its local pose under the new parent.</summary>
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, default(Vector3), default(Quaternion)); }
+		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Random (UnityEngine), for running the game's scripts without Unity.
-using System;
 
 namespace UnityEngine
 {
@@ -9,13 +8,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(0);
-		static int seedValue;
-
-		public static int seed { get { return seedValue; } set { InitState(value); } }
 
 		public static void InitState(int seed)
 		{
-			seedValue = seed;
 			rng = new System.Random(seed);
 		}
 
@@ -29,14 +24,5 @@ namespace UnityEngine
 
 		/// <summary>From 0 to 1, both included.</summary>
 		public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double angle = rng.NextDouble() * 2 * Math.PI, radius = Math.Sqrt(value);
-				return new Vector2((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)));
-			}
-		}
 	}
 }

@@ -13,10 +13,5 @@ namespace UnityEngine
 		{
 			this.x = x; this.y = y; this.width = width; this.height = height;
 		}
-
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
 	}
 }

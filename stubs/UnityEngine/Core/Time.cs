@@ -15,20 +15,13 @@ namespace UnityEngine
 
 		public static float timeScale { get; set; } = 1f;
 
-		public static float unscaledDeltaTime { get; private set; }
-
 		public static float unscaledTime { get { return (float)unscaledNow; } }
-
-		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
-
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			now += deltaTime;
 			unscaledNow += dt;
@@ -37,9 +30,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			now = unscaledNow = 0;
-			deltaTime = unscaledDeltaTime = 0f;
+			deltaTime = 0f;
 			timeScale = 1f;
-			fixedDeltaTime = 0.02f;
 			frameCount = 0;
 		}
 	}

@@ -1,14 +1,12 @@
 // Stand-in for the Unity engine's Transform (UnityEngine), for running the game's scripts without Unity.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	/// <summary>
 	/// Position, rotation and scale of an object, relative to its parent, and its children.
-	/// Enumerating a transform gives its children.
 	/// </summary>
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 lp;
 		internal Quaternion lr = Quaternion.identity;
@@ -37,8 +35,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
-
 		public Vector3 lossyScale { get { return parentT is null ? ls : Mul(parentT.lossyScale, ls); } }
 
 		/// <summary>Setting up turns the object about z (the game is 2D).</summary>
@@ -47,8 +43,6 @@ namespace UnityEngine
 			get { return rotation * new Vector3(0f, 1f, 0f); }
 			set { rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(-value.x, value.y) * Mathf.Rad2Deg); }
 		}
-
-		public Vector3 right { get { return rotation * new Vector3(1f, 0f, 0f); } }
 
 		public Vector3 forward { get { return rotation * new Vector3(0f, 0f, 1f); } }
 
@@ -72,18 +66,10 @@ namespace UnityEngine
 			return Div(Quaternion.Inverse(lr) * (p - lp), ls);
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
 		/// <summary>Moves along the object's own axes.</summary>
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-		public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
-
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -95,8 +81,6 @@ namespace UnityEngine
 
 		#region Hierarchy
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
-
-		public Transform root { get { return parentT is null ? this : parentT.root; } }
 
 		public int childCount { get { return children.Count; } }
 
@@ -121,13 +105,6 @@ namespace UnityEngine
 			Engine.Refresh(go);
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t is not null; t = t.parentT)
-				if (ReferenceEquals(t, p)) return true;
-			return false;
-		}
-
 		/// <summary>A child by name, or a path of names joined by '/'.</summary>
 		public Transform Find(string name)
 		{
@@ -143,8 +120,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex() { return parentT is null ? 0 : parentT.children.IndexOf(this); }
-
 		public void SetSiblingIndex(int index)
 		{
 			if (parentT is null) return;
@@ -152,11 +127,7 @@ namespace UnityEngine
 			parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
 		}
 
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// Puts another transform (a RectTransform) in this one's place.
 		internal Transform SwapTo(Transform t)

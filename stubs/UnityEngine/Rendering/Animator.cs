@@ -8,8 +8,6 @@ namespace UnityEngine
 	{
 		public List<string> triggers = new List<string>();
 
-		public string lastTrigger { get { return triggers.Count > 0 ? triggers[triggers.Count - 1] : null; } }
-
 		public void SetTrigger(string name) { triggers.Add(name); }
 	}
 }

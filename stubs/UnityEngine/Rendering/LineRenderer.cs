@@ -6,15 +6,12 @@ namespace UnityEngine
 	{
 		Vector3[] positions = new Vector3[2];
 		public float startWidth = 1f;
-		public float endWidth = 1f;
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 
 		public void SetWidth(float start, float end)
 		{
 			startWidth = start;
-			endWidth = end;
 		}
 	}
 }
