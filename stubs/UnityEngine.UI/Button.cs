@@ -6,9 +6,7 @@ namespace UnityEngine.UI
 {
 	public class Button : Selectable, IPointerClickHandler
 	{
-		public class ButtonClickedEvent : UnityEvent { }
-
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		public UnityEvent onClick = new UnityEvent();
 
 		public void OnPointerClick(PointerEventData eventData)
 		{

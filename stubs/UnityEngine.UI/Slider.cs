@@ -6,9 +6,7 @@ namespace UnityEngine.UI
 {
 	public class Slider : Selectable
 	{
-		public class SliderEvent : UnityEvent<float> { }
-
-		public SliderEvent onValueChanged = new SliderEvent();
+		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
 		// Kept with the object, as the inspector does
 		[SerializeField] float min;

@@ -6,9 +6,7 @@ namespace UnityEngine.UI
 {
 	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public class ToggleEvent : UnityEvent<bool> { }
-
-		public ToggleEvent onValueChanged = new ToggleEvent();
+		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 
 		[SerializeField] bool on;
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Component (UnityEngine), for running the game's scripts without Unity.
-using System;
 
 namespace UnityEngine
 {
@@ -15,18 +14,14 @@ namespace UnityEngine
 
 		public Transform transform { get { return go.tr; } }
 
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public string tag { get { return go.tag; } }
 
 		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
 		#region Component lookups
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 

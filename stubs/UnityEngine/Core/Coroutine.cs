@@ -8,7 +8,7 @@ namespace UnityEngine
 	/// A running coroutine. It resumes after the frame's Updates: next frame for null, once the
 	/// game time has passed for WaitForSeconds, when a yielded routine or coroutine has finished.
 	/// </summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;

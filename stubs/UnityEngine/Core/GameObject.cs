@@ -42,8 +42,6 @@ namespace UnityEngine
 		#region Activation
 		public Transform transform { get { return tr; } }
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy { get { return active && (tr.parentT is null || tr.parentT.go.activeInHierarchy); } }
@@ -150,19 +148,6 @@ namespace UnityEngine
 		#endregion
 
 		#region Static finds
-		/// <summary>An active object by name, or by path ("a/b") from a root object.</summary>
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				GameObject go = Engine.FindByPath(name.TrimStart('/'));
-				return go is not null && go.activeInHierarchy ? go : null;
-			}
-			foreach (GameObject go in Engine.objects.ToArray())
-				if (!go.destroyed && go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> found = new List<GameObject>();

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Object (UnityEngine), for running the game's scripts without Unity.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,29 +55,21 @@ namespace UnityEngine
 		#endregion
 
 		#region Instantiate
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
 
 		/// <summary>The copy keeps its local pose under the new parent.</summary>
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent); }
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent); }
 
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 		#endregion
 
 		#region Find
 		/// <summary>The first component (or game object) of the type on an object active in the hierarchy.</summary>
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (Object o in Engine.FindLive(type)) return o;
+			foreach (Object o in Engine.FindLive(typeof(T))) return (T)o;
 			return null;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.FindLive(type)).ToArray(); }
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{

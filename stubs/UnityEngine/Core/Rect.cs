@@ -3,15 +3,15 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// A rectangle by its corner and size.
+	/// A rectangle's size.
 	/// </summary>
 	public struct Rect
 	{
-		public float x, y, width, height;
+		public float width, height;
 
-		public Rect(float x, float y, float width, float height)
+		public Rect(float width, float height)
 		{
-			this.x = x; this.y = y; this.width = width; this.height = height;
+			this.width = width; this.height = height;
 		}
 	}
 }

@@ -3,12 +3,11 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// The transform of a UI element: a size, anchors and a pivot. The anchored position is the
-	/// local position (anchors are not laid out).
+	/// The transform of a UI element: a size. The anchored position is the local position
+	/// (anchors are not laid out).
 	/// </summary>
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 
 		public Vector2 anchoredPosition
@@ -17,7 +16,7 @@ namespace UnityEngine
 			set { lp = new Vector3(value.x, value.y, lp.z); }
 		}
 
-		/// <summary>The element's rectangle around its pivot, as large as sizeDelta.</summary>
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+		/// <summary>The element's rectangle, as large as sizeDelta.</summary>
+		public Rect rect { get { return new Rect(sizeDelta.x, sizeDelta.y); } }
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Resources (UnityEngine), for running the game's scripts without Unity.
-using System;
 using System.IO;
 
 namespace UnityEngine
@@ -12,16 +11,12 @@ namespace UnityEngine
 	{
 		static readonly string[] textExtensions = { ".txt", ".xml", ".bytes", ".json" };
 
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-		public static Object Load(string path, Type type)
+		public static T Load<T>(string path) where T : Object
 		{
-			if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
+			if (!typeof(T).IsAssignableFrom(typeof(TextAsset))) return null;
 			string file = Path.Combine(Application.dataPath, "Resources", path);
 			foreach (string ext in textExtensions)
-				if (File.Exists(file + ext)) return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file + ext));
+				if (File.Exists(file + ext)) return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file + ext)) as T;
 			return null;
 		}
 	}

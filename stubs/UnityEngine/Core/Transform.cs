@@ -44,8 +44,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(-value.x, value.y) * Mathf.Rad2Deg); }
 		}
 
-		public Vector3 forward { get { return rotation * new Vector3(0f, 0f, 1f); } }
-
 		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }

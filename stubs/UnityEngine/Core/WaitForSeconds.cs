@@ -5,7 +5,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Yielded by a coroutine to wait the given seconds of scaled game time.
 	/// </summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		#region Named colours
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
@@ -21,14 +20,6 @@ namespace UnityEngine
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		#endregion
-
-		#region Operators
-		public static bool operator ==(Color x, Color y)
-		{
-			return MathF.Abs(x.r - y.r) < 1E-05f && MathF.Abs(x.g - y.g) < 1E-05f && MathF.Abs(x.b - y.b) < 1E-05f && MathF.Abs(x.a - y.a) < 1E-05f;
-		}
-		public static bool operator !=(Color x, Color y) { return !(x == y); }
 		#endregion
 
 		public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }

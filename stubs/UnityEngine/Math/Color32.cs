@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Color32 (UnityEngine), for running the game's scripts without Unity.
-using System;
 
 namespace UnityEngine
 {
@@ -16,14 +15,5 @@ namespace UnityEngine
 		{
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
-
-		public static implicit operator Color32(Color c)
-		{
-			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		static byte ToByte(float f) { return (byte)MathF.Round(Math.Clamp(f, 0f, 1f) * 255f); }
-
-		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 }

@@ -5,14 +5,13 @@ namespace UnityEngine
 	{
 		// The other collider, as Unity reports it to the object receiving the message
 		public Collider2D collider { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public ContactPoint2D[] contacts { get; private set; }
 
 		internal Collision2D(Collider2D other, Collider2D self)
 		{
 			collider = other;
 			Vector2 normal = (self.worldCenter - other.worldCenter).normalized;
-			contacts = new[] { new ContactPoint2D { normal = normal, point = other.worldCenter + normal * other.worldRadius } };
+			contacts = new[] { new ContactPoint2D { normal = normal } };
 		}
 	}
 }

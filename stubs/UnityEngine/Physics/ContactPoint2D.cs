@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public struct ContactPoint2D
 	{
-		public Vector2 point { get; internal set; }
 		// Points from the other collider towards the one receiving the message
 		public Vector2 normal { get; internal set; }
 	}

@@ -92,7 +92,7 @@ namespace UnityEngine
 				if (t < 0f || t > 1f)
 					return false;
 			}
-			hit = new RaycastHit2D { collider = c, point = start + d * t, distance = d.magnitude * t };
+			hit = new RaycastHit2D { collider = c, distance = d.magnitude * t };
 			return true;
 		}
 
