@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 
 /// <summary>
@@ -25,6 +26,13 @@ public static class Scenes
 	/// </summary>
 	static void BuildSplash()
 	{
+		// The mixer asset is assigned before the audio manager wakes
+		GameObject audio = Build.Obj("AudioManager");
+		audio.SetActive(false);
+		UnityEngine.Object.DontDestroyOnLoad(audio);
+		Build.Add<AudioManager>(audio).masterMixer = Mixer("masterVol", "musicVol", "sfxVol");
+		audio.SetActive(true);
+
 		GameManager gm = Persistent<GameManager>("GameManager");
 		gm.upgradeLevelRanking = new List<UpgradeChain.UnitUpgradeLevel>((UpgradeChain.UnitUpgradeLevel[])Enum.GetValues(typeof(UpgradeChain.UnitUpgradeLevel)));
 		gm.UpgradeIconsList = new List<Sprite>();
@@ -65,9 +73,20 @@ public static class Scenes
 		List<AudioClip> list = new List<AudioClip>();
 		foreach (string clip in clips)
 		{
-			list.Add(AudioClip.Create(clip, 120f));
+			list.Add(AudioClip.Create(clip, 120 * 44100, 2, 44100, false));
 		}
 		return list;
+	}
+
+	// A mixer exposing these volumes, at 0 dB
+	static AudioMixer Mixer(params string[] volumes)
+	{
+		AudioMixer mixer = new AudioMixer();
+		foreach (string volume in volumes)
+		{
+			mixer.exposedParameters.Add(volume, 0f);
+		}
+		return mixer;
 	}
 	#endregion
 

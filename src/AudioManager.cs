@@ -11,6 +11,7 @@ using UnityEngine.Audio;
 /// </summary>
 public class AudioManager : Singleton<AudioManager>
 {
+	// The mixer asset, exposing masterVol, musicVol and sfxVol
 	public AudioMixer masterMixer;
 	// The game's sound clips, found by name
 	public List<AudioClip> audioClips = new List<AudioClip>();
@@ -24,21 +25,10 @@ public class AudioManager : Singleton<AudioManager>
 	int trackIndex;
 	bool loopPlaylist;
 
-	// The source the music plays on: its clip is the track playing
-	public AudioSource MusicSource
-	{
-		get { return musicSource; }
-	}
-
 	public bool IsPaused { get; private set; }
 
 	void Awake()
 	{
-		// The mixer asset, with the volumes it exposes
-		masterMixer = new AudioMixer();
-		masterMixer.exposedParameters.Add("masterVol", 0f);
-		masterMixer.exposedParameters.Add("musicVol", 0f);
-		masterMixer.exposedParameters.Add("sfxVol", 0f);
 		// The settings menu's slider minimum (-25) mutes (-80).
 		float music = PlayerPrefs.GetFloat("MusicVolume", 0f);
 		float sfx = PlayerPrefs.GetFloat("SFXVolume", 0f);
@@ -64,7 +54,7 @@ public class AudioManager : Singleton<AudioManager>
 		AudioClip clip = audioClips.Find(c => c.name == clipName);
 		if (clip == null)
 		{
-			clip = AudioClip.Create(clipName, 1f);
+			clip = AudioClip.Create(clipName, 44100, 1, 44100, false);
 			audioClips.Add(clip);
 		}
 		return PlayAudioClip(clip, volume, fadeIn, looping, ease);

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Icons by ID: UI icons (lock, tick, upgrade levels "upg_two"..., power-ups, rewards) and unit
-/// icons by unit name. The game carries no art, so each icon is a blank sprite named after its ID,
-/// made on first use and kept.
+/// icons by unit name. Each icon is the sprite named after its ID in Resources/Icons (blank
+/// placeholders, the game carrying no art; null for an ID with none), loaded on first use and kept.
 /// </summary>
 public class SpritesManager : Singleton<SpritesManager>
 {
@@ -32,7 +32,7 @@ public class SpritesManager : Singleton<SpritesManager>
 		Sprite sprite;
 		if (!icons.TryGetValue(id, out sprite))
 		{
-			sprite = Sprite.Create(id);
+			sprite = Resources.Load<Sprite>("Icons/" + id);
 			icons.Add(id, sprite);
 		}
 		return sprite;

@@ -25,6 +25,11 @@ namespace Soomla.Store.norlavia
 		public const string GO_PREMIUM_ID = "go_premium";
 		#endregion
 
+		public int GetVersion()
+		{
+			return 0;
+		}
+
 		public VirtualCurrency[] GetCurrencies()
 		{
 			return new VirtualCurrency[] { new VirtualCurrency("Coins", string.Empty, COIN_CURRENCY_ITEM_ID) };
@@ -53,6 +58,11 @@ namespace Soomla.Store.norlavia
 			};
 		}
 
+		public VirtualCategory[] GetCategories()
+		{
+			return new VirtualCategory[] { };
+		}
+
 		// A single-use power-up paid for with coins; its name and description come from VELTEREL_Strings.
 		VirtualGood CoinGood(string id, int coins)
 		{
@@ -60,9 +70,10 @@ namespace Soomla.Store.norlavia
 			return new SingleUseVG(name, name, id, new PurchaseWithVirtualItem(COIN_CURRENCY_ITEM_ID, coins));
 		}
 
+		// A good bought once, for real money
 		VirtualGood MarketGood(string id, string name, double price)
 		{
-			return new VirtualGood(name, name, id, new PurchaseWithMarket(id, price));
+			return new LifetimeVG(name, name, id, new PurchaseWithMarket(id, price));
 		}
 
 		VirtualCurrencyPack CoinPack(string id, int coins, double price)

@@ -17,7 +17,7 @@ public class VELTEREL_CloudSaveManager : Singleton<VELTEREL_CloudSaveManager>
 
 	void OpenSaveUI(string screen)
 	{
-		if (!GooglePlayConnection.IsConnected)
+		if (!GooglePlayConnection.Instance.IsConnected)
 		{
 			Singleton<UISystem>.Instance.ShowGenericUINotification("Sign in to Google Play to use cloud save", UISystem.NotificationLocation.Top);
 			return;

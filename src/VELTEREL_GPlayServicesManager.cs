@@ -19,7 +19,7 @@ public class VELTEREL_GPlayServicesManager : Singleton<VELTEREL_GPlayServicesMan
 
 	public void CheckConStatus()
 	{
-		string status = GooglePlayConnection.IsConnected ? "Signed in to Google Play" : "Not signed in to Google Play";
+		string status = GooglePlayConnection.Instance.IsConnected ? "Signed in to Google Play" : "Not signed in to Google Play";
 		Singleton<UISystem>.Instance.ShowGenericUINotification(status, UISystem.NotificationLocation.Top);
 	}
 }

@@ -1,8 +1,6 @@
-using System.Reflection;
 using ChartboostSDK;
 using Soomla.Store;
 using Soomla.Store.norlavia;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -42,27 +40,15 @@ public class AdTests : HostTest
 		Assert.Equal(ads, printed.Contains("Chartboost: cacheInterstitial"));
 	}
 
-	/// <summary>
-	/// The stand-in never shows an ad, so the handlers GameManager hangs on Chartboost's display and
-	/// close events are called as those events would.
-	/// </summary>
+	// The stand-in never shows an ad, so the test raises Chartboost's display and close events
 	[Fact]
 	public void AllAudioPausesWhileAnAdShowsAndResumesWhenItCloses()
 	{
 		Boot();
-		AudioSource music = Singleton<AudioManager>.Instance.MusicSource;
-		AdEvent("HandledidDisplayAd");
-		Assert.False(music.isPlaying);
-		Run("run 2");
-		Assert.False(music.isPlaying);
-		AdEvent("HandledidCloseAd");
-		Assert.True(music.isPlaying);
-	}
-
-	static void AdEvent(string handler)
-	{
-		typeof(GameManager).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-			.Invoke(Singleton<GameManager>.Instance, new object[] { CBLocation.Default });
+		Chartboost.RaiseInterstitialForTest(CBLocation.Default, true);
+		Assert.Contains("(stopped main_menu_theme)", Run("run 2", "show AudioManager"));
+		Chartboost.RaiseInterstitialForTest(CBLocation.Default, false);
+		Assert.Contains("(playing main_menu_theme)", Run("show AudioManager"));
 	}
 	#endregion
 }

@@ -13,7 +13,8 @@ public class BootTests : HostTest
 		Assert.Equal("Scene_Main_Menu", Application.loadedLevelName);
 		Assert.Contains("(playing main_menu_theme)", Run("show AudioManager"));
 		Assert.Equal(1, PlayerPrefs.GetInt("BootUpCount", 0));
-		Assert.True(UpgradeChain.upgradeUnlocksAtXPLevelDict.Count > 0);
+		Singleton<ProgressionManager>.Instance.LevelUpEvent(2);
+		Assert.Contains("Amount \"Weapon Upgrade\"", Run("show GeneralPool/LevelUpMenu"));
 	}
 
 	[Theory]

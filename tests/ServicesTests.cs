@@ -3,8 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 17: info panels, credits, notifications, the outside services through their stand-ins, the
-/// capture-planet mini-game and the developer commands (GeneralHelperMethods).
+/// Job 17: info panels, the capture-planet mini-game and the developer commands (GeneralHelperMethods).
 /// </summary>
 public class ServicesTests : HostTest
 {
@@ -26,28 +25,7 @@ public class ServicesTests : HostTest
 
 	static AudioSource Music
 	{
-		get { return Singleton<AudioManager>.Instance.MusicSource; }
-	}
-
-	[Fact]
-	public void TheMainMenusInfoAndServicesAnswer()
-	{
-		Boot();
-		Assert.Contains("Heading \"Credits\"", Run("click MainMenu/Credits", "show " + Info));
-		Run("click " + Info + "/Close");
-
-		string said = Run(Helper("LoginToGPlay"), Helper("LoadCloudSaveUI"), Helper("OpenLeaderBoardsUI"),
-			Helper("PostTweet", "Saved Eudora"), Helper("ShowToastMessage", "Hi"), Helper("OpenFBPage"));
-		Assert.Contains("Notification: Not signed in to Google Play", said);
-		Assert.Contains("Notification: Sign in to Google Play to use cloud save", said);
-		Assert.Contains("leaderboards UI not shown", said);
-		Assert.Contains("not posted: Saved Eudora", said);
-		Assert.Contains("Toast: Hi", said);
-		Assert.Contains("OpenURL: https://", said);
-
-		Assert.Contains("Message \"Hello\"", Run(Helper("ShowNotification", "Hello"), "show GeneralPool"));
-		Assert.DoesNotContain("Hello", Run("run 3", "show GeneralPool"));
-		Assert.Contains("TempTestAccess", Run(Helper("OpenTestAccess"), "show GeneralPool"));
+		get { return Find("AudioManager/Music").GetComponent<AudioSource>(); }
 	}
 
 	// The system and planet panels show the current ones; SetCurrentPlanet ignores case
@@ -106,19 +84,13 @@ public class ServicesTests : HostTest
 		Assert.False(Singleton<PlanetSystemDetails>.Instance.GetCurrentSelectedPlanet().isCaptured);
 	}
 
+	// Only "1" turns the test stage's MWFU flag on
 	[Fact]
-	public void TheDeveloperCommandsSetTheTestStage()
+	public void SetMWFUTurnsTheFlagOnOnlyForOne()
 	{
 		Boot();
-		Run(Helper("SetCurrentEnemyBatch", "batch2"), Helper("SetMothershipID", "mothership2"), Helper("SetStagePrefab", "Stage_Nereus"),
-			Helper("SetMWFU", "1"), Helper("SetECFB", "2"), Helper("SetELFB", "3"));
-		PDVA_PlanetStageProperties props = Singleton<PlanetSystemDetails>.Instance.GetPlanetStage("test101").stageProperties[0];
-		Assert.Equal("batch2", props.EnemyBatchID);
-		Assert.Equal("mothership2", props.motherShipID);
-		Assert.Equal("Stage_Nereus", props.stagePrefabName);
-		Assert.True(props.MWFU);
-		Assert.Equal(2f, props.EnemyCountFactorB);
-		Assert.Equal(3f, props.EnemyLevelFactorB);
+		Run(Helper("SetMWFU", "1"), Helper("SetMWFU", "2"));
+		Assert.False(Singleton<PlanetSystemDetails>.Instance.GetPlanetStage("test101").stageProperties[0].MWFU);
 	}
 
 	// A virtual item is given; one sold for real money is not

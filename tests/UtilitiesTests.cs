@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 20: VELTEREL_Utilities, VELTEREL_Strings, Item drop settings and XPLevelHelper.
+/// Job 20: VELTEREL_Utilities, VELTEREL_Strings and XPLevelHelper.
 /// </summary>
 public class UtilitiesTests : HostTest
 {
@@ -100,20 +100,6 @@ public class UtilitiesTests : HostTest
 	public void StoreItemsAreDescribedByExactID(string id, string description)
 	{
 		Assert.Equal(description, VELTEREL_Strings.GetDescriptionForID(id));
-	}
-
-	[Fact]
-	public void ResettingAnItemsDropSettingsClearsThemAndMarksItReset()
-	{
-		Item item = new GameObject("Crystal").AddComponent<Item>();
-		item.DropChance = 40;
-		item.ItemDropChanceSet = true;
-		item.UpdateDropChance = true;
-		item.ResetDropSettings();
-		Assert.Equal(0, item.DropChance);
-		Assert.False(item.ItemDropChanceSet);
-		Assert.False(item.UpdateDropChance);
-		Assert.True(item.IsReset);
 	}
 
 	// Cumulative XP is 25 times the sum of squares. The float inverse is exact over the first

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 {
-	public static bool IsConnected
+	public bool IsConnected
 	{
 		get { return false; }
 	}

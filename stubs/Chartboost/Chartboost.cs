@@ -1,5 +1,5 @@
 // Stand-in for the Chartboost ad SDK (ChartboostSDK.Chartboost), for running the game's scripts without Unity.
-// There is never an ad to show: nothing is cached, every call is printed, and its events never fire.
+// There is never an ad to show: nothing is cached, every call is printed, and its events fire only when a test raises them.
 using System;
 using UnityEngine;
 
@@ -13,6 +13,12 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> didCloseRewardedVideo;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
 		public static event Action<CBLocation> didDismissRewardedVideo;
+
+		// Tests only: reports an interstitial at the location shown, or closed when shown is false
+		public static void RaiseInterstitialForTest(CBLocation location, bool shown)
+		{
+			(shown ? didDisplayInterstitial : didCloseInterstitial)(location);
+		}
 
 		#region Interstitials
 		public static void cacheInterstitial(CBLocation location)

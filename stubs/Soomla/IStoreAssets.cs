@@ -3,8 +3,10 @@ namespace Soomla.Store
 {
 	public interface IStoreAssets
 	{
+		int GetVersion();
 		VirtualCurrency[] GetCurrencies();
 		VirtualGood[] GetGoods();
 		VirtualCurrencyPack[] GetCurrencyPacks();
+		VirtualCategory[] GetCategories();
 	}
 }

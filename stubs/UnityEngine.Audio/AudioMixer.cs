@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's AudioMixer (UnityEngine.Audio), for running the game's scripts without Unity.
-// Only the exposed float parameters exist; the host exposes them (name -> value in dB).
+// Only the exposed float parameters exist. A mixer is an asset: the host, which builds the scenes, creates it,
+// exposes its parameters (name -> value in dB) and assigns it where the inspector would.
 using System.Collections.Generic;
 
 namespace UnityEngine.Audio

@@ -6,9 +6,9 @@ namespace UnityEngine
 	{
 		public float length { get; private set; }
 
-		public static AudioClip Create(string name, float length)
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, length = length };
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
 		}
 	}
 }
