@@ -59,12 +59,13 @@ public class VELTEREL_AchievementsManager : Singleton<VELTEREL_AchievementsManag
 	}
 
     /// <summary>
-    /// Clears only the local flags; nothing is saved here and no reset is sent to the platform.
+    /// Clears the local flags and saves them; no reset is sent to the platform.
     /// </summary>
     public void ResetAllAchievements(){
         foreach(KeyValuePair<string, VELTEREL_Achievement> entry in achievementDetailsDict) {
             entry.Value.SetAchievementStatus(false);
         }
+        SaveAchievements();
     }
 
     void InitComplete(){

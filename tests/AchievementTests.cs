@@ -35,14 +35,14 @@ public class AchievementTests : HostTest
 	}
 
 	[Fact]
-	public void AnEarnedAchievementLoadsAndAfterAResetTheNextStatUpdateAsksGooglePlayAgain()
+	public void AnEarnedAchievementLoadsAndAfterAResetAndASceneLoadTheNextStatUpdateAsksGooglePlayAgain()
 	{
 		SaveGreenThumb(true, "GT", "Normal", 0);
 		Boot();
 		Assert.DoesNotContain(GreenThumb, LogMeteorStrikes(1));
 		Assert.True(SavedAchieved());
 
-		Run("click MainMenu/Profile", "call GeneralPool/UIProfile GeneralHelperMethods.ResetAchievements");
+		Run("click MainMenu/Profile", "call GeneralPool/UIProfile GeneralHelperMethods.ResetAchievements", "click MainMenu/Play", "run 2");
 		Assert.Contains("Google Play: achievement " + GreenThumb + " unlock failed", LogMeteorStrikes(1));
 		Assert.False(SavedAchieved());
 		Assert.Contains("ID=\"" + GreenThumb + "\" achieved=\"False\"", File.ReadAllText(Path.Combine(SaveDir, "GameData.xml")));
