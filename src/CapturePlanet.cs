@@ -23,6 +23,7 @@ public class CapturePlanet : MonoBehaviour
 	int tapsNeeded;
 	int taps;
 	bool isPlaying;
+	float startTime;
 	Coroutine timer;
 
 	public void Initialize(int captureDifficultyCode)
@@ -40,6 +41,9 @@ public class CapturePlanet : MonoBehaviour
 
 	public void StartGame()
 	{
+		StopAllCoroutines();
+		taps = 0;
+		startTime = Time.time;
 		isPlaying = true;
 		timer = StartCoroutine(CountDown());
 		if (startGame != null)
@@ -61,8 +65,17 @@ public class CapturePlanet : MonoBehaviour
 		if (taps >= tapsNeeded)
 		{
 			EndGame();
-			Singleton<PlanetSystemDetails>.Instance.GetCurrentSelectedPlanet().isCaptured = true;
-			Singleton<GameStatistics>.Instance.LogIncreasingStat("STAT_PLANETS_CAPTURED", 1);
+			PDVA_Planet planet = Singleton<PlanetSystemDetails>.Instance.GetCurrentSelectedPlanet();
+			if (!planet.isCaptured)
+			{
+				Singleton<GameStatistics>.Instance.LogIncreasingStat("STAT_PLANETS_CAPTURED", 1);
+			}
+			planet.isCaptured = true;
+			Singleton<GameStatistics>.Instance.LogLowestStat("STAT_BEST_CAPTURE_PLANET_TIME", Mathf.FloorToInt(Time.time - startTime));
+			if (CurrentGame.currentPlanet == MyUniverse.Planets.Nereus)
+			{
+				Singleton<GameStatistics>.Instance.LogIncreasingStat("STAT_CAPTURE_PLANET_NEREUS", 1);
+			}
 			infoText.text = VELTEREL_Strings.Planet_Captured;
 
 			if (planetCaptured != null)

@@ -24,6 +24,18 @@ public class GameStatistics : Singleton<GameStatistics>
 		}
 	}
 
+	/// <summary>
+	/// A stat that keeps the lowest value logged, such as a best time; the first value sets it.
+	/// </summary>
+	public void LogLowestStat(string statID, int value)
+	{
+		GameStat stat = GetStat(statID);
+		if (!PlayerPrefs.HasKey(statID) || value < stat.Count)
+		{
+			LogIncreasingStat(statID, value - stat.Count);
+		}
+	}
+
 	public void LogLevelWonStat(DifficultyLevel.name difficulty)
 	{
 		LogIncreasingStat("STAT_" + StatName(difficulty) + "_WIN_COUNT", 1);
