@@ -49,14 +49,22 @@ public static class SpawnManager
 
 	/// <summary>
 	/// A stage with pre-assigned weapons has no unit select menu to start play: its enemies come as
-	/// soon as the game begins.
+	/// soon as the game begins, a frame later: its game begins while the main level loads, before the
+	/// stage's properties are announced (loadStageParameters), which set the spawners' enemy levels
+	/// and clear the count here.
 	/// </summary>
 	static void HandleletTheGameBegin()
 	{
 		if (CurrentGame.currentStageProps.isPreAssignWeapons)
 		{
-			Singleton<GameManager>.Instance.StartSpawningEnemiesEvent();
+			Singleton<GameManager>.Instance.StartCoroutine(StartSpawningNextFrame());
 		}
+	}
+
+	static IEnumerator StartSpawningNextFrame()
+	{
+		yield return null;
+		Singleton<GameManager>.Instance.StartSpawningEnemiesEvent();
 	}
 
 	/// <summary>

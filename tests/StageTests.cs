@@ -85,21 +85,38 @@ public class StageTests : HostTest
 	}
 
 	/// <summary>
-	/// Stage 2 of Eudora (reached by Continue after stage 1) fills its slots itself and sends its
-	/// enemies without a unit select menu.
+	/// Stage 2 of Eudora (reached by Continue after stage 1), whose weapons are pre-assigned.
 	/// </summary>
-	[Fact]
-	public void AStageWithPreAssignedWeaponsFillsItsSlotsAndSendsItsEnemies()
+	string PlayStage2()
 	{
 		Boot();
 		CurrentGame.currentStage = Singleton<PlanetSystemDetails>.Instance.GetPlanetStage("EudoraS1");
 		Singleton<GameDataManager>.Instance.SetCurrentLevelComplete();
-		Run("click MainMenu/Continue", "run 1", "click GeneralPool/PlanetPlayMenu/Play", "run 2");
+		return Run("click MainMenu/Continue", "run 1", "click GeneralPool/PlanetPlayMenu/Play", "run 2");
+	}
+
+	/// <summary>
+	/// It fills its slots itself and, without a unit select menu, sends the enemies of its own
+	/// properties (their levels from its factors).
+	/// </summary>
+	[Fact]
+	public void AStageWithPreAssignedWeaponsFillsItsSlotsAndSendsItsEnemies()
+	{
+		Assert.Contains("SpawnManager: 7 enemies (value 80) on 4 lanes, then mothership1", PlayStage2());
 		Assert.Equal("EudoraS2", CurrentGame.currentStage.ID);
-		Assert.Equal("LaserTurret", Find("GameCanvas/SlotsLeft/0").GetComponent<UIUnitSlot>().UnitName);
+		Assert.Equal("Turret", Find("GameCanvas/SlotsLeft/0").GetComponent<UIUnitSlot>().UnitName);
 		Assert.False(Shown("GeneralPool/UnitSelectMenu"));
 
 		Run("run 8");
 		Assert.NotEmpty(SpawnManager.CurrentAliveEnemies);
+	}
+
+	[Fact]
+	public void EachPreAssignedWeaponIsPaidOnceWhenPlaced()
+	{
+		PlayStage2();
+		Place("SlotsLeft/1", "WeaponPod2");
+		Run("run 1");
+		Assert.Equal(225, Singleton<ResourceManager>.Instance.CP);
 	}
 }
