@@ -76,6 +76,14 @@ public class LevelLoader : Singleton<LevelLoader>
 		if (hideLoadingScreen)
 		{
 			loadingScreen.HideLoading();
+			// The fade runs on scaled time: a level that pauses play as it opens (the stage objectives
+			// dialog) would keep the cover over it, so then the cover goes at once.
+			while (loadingScreen.gameObject.activeSelf && Time.timeScale > 0)
+			{
+				yield return null;
+			}
+			LeanTween.cancel(loadingScreen.gameObject);
+			loadingScreen.gameObject.SetActive(false);
 		}
 		isLoadComplete = true;
 	}

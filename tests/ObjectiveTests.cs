@@ -24,6 +24,8 @@ public class ObjectiveTests : HostTest
 		Assert.Contains("Heading \"Stage Objectives\"", shown);
 		Assert.Contains("Info \"Build no more than 6 weapons\"", shown);
 		Assert.Equal(0f, Time.timeScale);
+		// The loading cover is gone, not left fading over the dialog
+		Assert.DoesNotContain("Loading", Run("show LevelLoader"));
 		Run("click GeneralPool/UIGenericInfo/Close", "run 1");
 		Assert.Equal(1f, Time.timeScale);
 
