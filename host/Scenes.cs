@@ -168,6 +168,9 @@ public static class Scenes
 			Pod(pods, "WeaponPod" + i, new Vector3(x, -2.5f, 0), GUIPodScript.PodType.WeaponPod);
 		}
 		Pod(pods, "ModulePod1", new Vector3(-7f, -3.5f, 0), GUIPodScript.PodType.ModulePod);
+		// A locked weapon pod, and a module pod preset with a power module, dropped when the game begins
+		Pod(pods, "WeaponPod5", new Vector3(7f, -1.5f, 0), GUIPodScript.PodType.WeaponPod).isLocked = true;
+		Build.Set(Pod(pods, "ModulePod2", new Vector3(7f, -3.5f, 0), GUIPodScript.PodType.ModulePod), "preInitPower", true);
 
 		// The planet fills the bottom of the screen: a big circle whose top every lane reaches
 		GameObject planet = Build.Obj("Planet");
@@ -180,20 +183,26 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A lane from its spawner at the top of the screen down to its target at the planet.
+	/// A lane from its spawner at the top of the screen down to its target at the planet. Its ships
+	/// arrive through the spawner's warp tunnel, set before the lane wakes, as a scene's fields are.
 	/// </summary>
 	static void Lane(int n, float x)
 	{
 		GameObject lane = Build.Obj("Lane" + n);
+		lane.SetActive(false);
 		lane.tag = Constants.LaneTag;
 		lane.transform.position = new Vector3(x, 0, 0);
 		Build.Obj(Constants.LaneTargetName, lane).transform.position = new Vector3(x, -4f, 0);
 		GameObject spawner = Build.Obj("Lane" + n + "Spawner", lane);
 		spawner.transform.position = new Vector3(x, 5.5f, 0);
-		Build.Add<EnemySpawner>(spawner);
+		GameObject tunnel = Build.Obj("WarpTunnel", lane);
+		tunnel.transform.position = new Vector3(x, 4.5f, 0);
+		Build.Add<WarpJump>(tunnel).wormholeParticleEffect = Build.Add<ParticleSystem>(tunnel);
+		Build.Add<EnemySpawner>(spawner).warpJumpTunnel = tunnel;
+		lane.SetActive(true);
 	}
 
-	static void Pod(GameObject parent, string name, Vector3 position, GUIPodScript.PodType type)
+	static GUIPodScript Pod(GameObject parent, string name, Vector3 position, GUIPodScript.PodType type)
 	{
 		Button button = Build.Button(name, parent);
 		GameObject go = button.gameObject;
@@ -209,6 +218,7 @@ public static class Scenes
 		pod.rangeEdgeObject = Build.Obj("RangeEdge", go, true);
 		pod.rangeEdgeObject.SetActive(false);
 		button.onClick.AddListener(pod.OnClick);
+		return pod;
 	}
 
 	/// <summary>

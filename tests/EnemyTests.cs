@@ -40,6 +40,27 @@ public class EnemyTests : HostTest
 		Assert.Equal(20f, sight.magnitude, 3);
 	}
 
+	/// <summary>
+	/// A ship comes out of its lane's warp tunnel, growing from nothing with its collider off for the
+	/// half second of the warp.
+	/// </summary>
+	[Fact]
+	public void AShipArrivesThroughItsLanesWarpTunnel()
+	{
+		BeginTestLevel();
+		while (SpawnManager.CurrentAliveEnemies.Count == 0)
+		{
+			Run("run 0.1");
+		}
+		GameObject ship = SpawnManager.CurrentAliveEnemies[0];
+		Assert.InRange(ship.transform.position.y, 4f, 4.5f);
+		Assert.True(ship.transform.localScale.x < 1f);
+		Assert.False(ship.GetComponent<Collider2D>().enabled);
+		Run("run 0.5");
+		Assert.Equal(1f, ship.transform.localScale.x);
+		Assert.True(ship.GetComponent<Collider2D>().enabled);
+	}
+
 	#region Damage rules
 	/// <summary>
 	/// A hit on a ship whose shield is up: normal damage goes to the shield; sonic passes a ship's

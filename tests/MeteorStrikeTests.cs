@@ -11,11 +11,11 @@ public class MeteorStrikeTests : HostTest
 {
 	const string Button = "GameCanvas/MeteorStrike";
 
-	// The test level's five scouts are all out 12 s after "Defend"
+	// The test level's five scouts are all out 10 s after "Defend", its mothership not yet
 	void StartTestLevelWithItsEnemiesOut()
 	{
 		BeginTestLevel();
-		Run("run 12");
+		Run("run 10");
 	}
 
 	string CallAndConfirm()

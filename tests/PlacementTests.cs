@@ -8,7 +8,7 @@ using Xunit;
 public class PlacementTests : HostTest
 {
 	/// <summary>
-	/// The test level (300 crystals, 200 power, four weapon pods and a module pod) with Turret (50
+	/// The test level (300 crystals, 200 power, four free weapon pods and a free module pod) with Turret (50
 	/// crystals, 20 power, recharging in 5 s) in slot 0, FireCannon (100, 40) in slot 1, then
 	/// RocketLauncher (150, 60) and LaserTurret (75, 30) in the right slots beside the crystal module
 	/// slot (50, 0).
@@ -60,15 +60,17 @@ public class PlacementTests : HostTest
 		Assert.True(slot.interactable);
 	}
 
+	/// <summary>
+	/// WeaponPod5 is locked in the scene.
+	/// </summary>
 	[Theory]
-	[InlineData("SlotsRight/CrystalSlot", "ModulePod1", false, true)]
-	[InlineData("SlotsRight/CrystalSlot", "WeaponPod1", false, false)]
-	[InlineData("SlotsLeft/0", "ModulePod1", false, false)]
-	[InlineData("SlotsLeft/0", "WeaponPod1", true, false)]
-	public void PodsTakeOnlyTheirKindOfUnitAndLockedPodsNone(string slot, string pod, bool locked, bool placed)
+	[InlineData("SlotsRight/CrystalSlot", "ModulePod1", true)]
+	[InlineData("SlotsRight/CrystalSlot", "WeaponPod1", false)]
+	[InlineData("SlotsLeft/0", "ModulePod1", false)]
+	[InlineData("SlotsLeft/0", "WeaponPod5", false)]
+	public void PodsTakeOnlyTheirKindOfUnitAndLockedPodsNone(string slot, string pod, bool placed)
 	{
 		StartTestLevel();
-		Pod(pod).isLocked = locked;
 		Place(slot, pod);
 		Assert.Equal(placed, Pod(pod).isOccupied);
 		Assert.Equal(placed ? 250 : 300, Crystals);
@@ -125,21 +127,22 @@ public class PlacementTests : HostTest
 	}
 
 	/// <summary>
-	/// Set in the inspector: a weapon pod's weapon, a module pod's power module; placed free.
+	/// Set in the inspector: a weapon pod's weapon (set here on WeaponPod3), the scene's ModulePod2
+	/// its power module; placed free, on their pods.
 	/// </summary>
-	[Theory]
-	[InlineData("WeaponPod3", "preInitWeapon", "GammaRayGun")]
-	[InlineData("ModulePod1", "preInitPower", "PowerModule")]
-	public void APodPresetInTheSceneDropsItsUnitWhenTheGameBegins(string pod, string flag, string unit)
+	[Fact]
+	public void PodsPresetInTheSceneDropTheirUnitsWhenTheGameBegins()
 	{
 		StartTestLevel(false);
-		Build.Set(Pod(pod), flag, true);
-		Build.Set(Pod(pod), "preInitWeaponName", unit);
-		Build.Set(Pod(pod), "preInitWeaponTag", Tags.GameTags.Weapon);
-		Assert.False(Pod(pod).isOccupied);
+		Build.Set(Pod("WeaponPod3"), "preInitWeapon", true);
+		Build.Set(Pod("WeaponPod3"), "preInitWeaponName", "GammaRayGun");
+		Build.Set(Pod("WeaponPod3"), "preInitWeaponTag", Tags.GameTags.Weapon);
+		Assert.False(Pod("ModulePod2").isOccupied);
 
 		Run("click GeneralPool/UnitSelectMenu/Defend", "run 0.3");
-		Assert.Equal(unit, Pod(pod).placedUnit.name);
+		Assert.Equal("GammaRayGun", Pod("WeaponPod3").placedUnit.name);
+		Assert.Equal("PowerModule", Pod("ModulePod2").placedUnit.name);
+		Assert.Equal(Pod("ModulePod2").transform.position, Pod("ModulePod2").placedUnit.transform.position);
 		Assert.Equal(300, Crystals);
 	}
 }
