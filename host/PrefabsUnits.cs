@@ -112,7 +112,12 @@ public static partial class Prefabs
 		Ammo("EMPBall", DamageSystem.DamageType.EMP, 0.2f);
 		Ammo("EMPMegaBall", DamageSystem.DamageType.EMPMega, 0.25f);
 		Ammo("Rocket", DamageSystem.DamageType.Normal, 0.15f).trailFXName = "RocketTrail";
-		Ammo("ReboundShell", DamageSystem.DamageType.Normal, 0.15f);
+		// Solid, so that it bounces off the ship it hits and can hit a second one
+		SingleShootAmmo rebound = Ammo("ReboundShell", DamageSystem.DamageType.Normal, 0.15f);
+		rebound.GetComponent<CircleCollider2D>().isTrigger = false;
+		VELTEREL_BallBounce2D bounce = Build.Add<VELTEREL_BallBounce2D>(rebound.gameObject);
+		bounce.Target = rebound.gameObject;
+		bounce.collisionTags = new List<Tags.GameTags> { Tags.GameTags.Enemy };
 		Ammo("PlasmaBall", DamageSystem.DamageType.Normal, 0.3f);
 		Ammo("SonicWave", DamageSystem.DamageType.Sonic, 0.4f);
 		Ammo("InvisibleBullet", DamageSystem.DamageType.Normal, 0.1f);
@@ -356,8 +361,8 @@ public static partial class Prefabs
 	}
 
 	/// <summary>
-	/// A ship flying down its lane: the damage, defense and death systems, a trigger circle on the
-	/// enemy layer, a body, and coins it may drop (up to maxCoins).
+	/// A ship flying down its lane: the damage, defense and death systems, a solid circle on the
+	/// enemy layer (a solid shot bounces off it), a body, and coins it may drop (up to maxCoins).
 	/// </summary>
 	static Enemy EnemyShip(string name, int health, float speed, float radius, int maxCoins)
 	{
@@ -372,7 +377,7 @@ public static partial class Prefabs
 		Build.Set(enemy, "_death", go.GetComponent<DeathSystem>());
 		Build.Set(enemy, "_damage", go.GetComponent<DamageSystem>());
 		Build.Set(enemy, "_objData", Build.Add<ObjectData>(go));
-		Build.Set(enemy, "_col", Build.Circle(go, radius, Constants.EnemyLayer, true));
+		Build.Set(enemy, "_col", Build.Circle(go, radius, Constants.EnemyLayer));
 		Build.Set(enemy, "_rb2d", Build.Add<Rigidbody2D>(go));
 
 		ItemDropper dropper = Build.Add<ItemDropper>(go);

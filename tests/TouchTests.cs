@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// Job 18: a swipe (UITouchControl.uiSwipe) collects a production module's stock; a bouncing body
-/// (VELTEREL_BallBounce2D) reflects off colliders with the listed tags.
+/// (VELTEREL_BallBounce2D) reflects off colliders with the listed tags, as the rebound shell off ships.
 /// </summary>
 public class TouchTests : HostTest
 {
@@ -58,5 +58,20 @@ public class TouchTests : HostTest
 		Engine.Run(1f);
 		Assert.Equal(velocityX, body.velocity.x, 3);
 		Assert.Equal(0f, body.velocity.y, 3);
+	}
+
+	/// <summary>
+	/// A rebound turret's shell bounces off the ship it hits in its lane and on to a ship in the next
+	/// lane, which no weapon sees.
+	/// </summary>
+	[Fact]
+	public void AReboundShellBouncesOffTheShipItHitsOnToASecondShip()
+	{
+		OpenTestLevel();
+		WeaponTests.Place("ReboundTurret", 2);
+		WeaponTests.Spawn("Scout", 2, 2f);
+		Enemy second = WeaponTests.Spawn("Scout", 3, 0f);
+		Assert.Contains("reflecting", Run("run 3"));
+		Assert.Equal(35, second.Defense.Health);
 	}
 }
