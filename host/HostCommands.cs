@@ -132,7 +132,7 @@ public class HostCommands
 			foreach (IPointerEnterHandler handler in over.GetComponents<IPointerEnterHandler>())
 				handler.OnPointerEnter(data);
 		}
-		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+		foreach (MonoBehaviour mb in Touched(go, kind).GetComponents<MonoBehaviour>())
 		{
 			if (kind == "drag" && mb is IBeginDragHandler)
 				((IBeginDragHandler)mb).OnBeginDrag(data);
@@ -149,6 +149,36 @@ public class HostCommands
 			else if (kind == "exit" && mb is IPointerExitHandler)
 				((IPointerExitHandler)mb).OnPointerExit(data);
 		}
+	}
+
+	/// <summary>
+	/// What a touch at the object's place reaches: the topmost graphic there (drawn last), then the
+	/// nearest handler of the event from it up, as in Unity. The host lays nothing out, so a graphic
+	/// lies over the object only when it is stretched over a parent of it (anchors 0,0 to 1,1) and
+	/// drawn after it.
+	/// </summary>
+	static GameObject Touched(GameObject go, string kind)
+	{
+		for (Transform t = go.transform; t.parent != null; t = t.parent)
+		{
+			for (int i = t.parent.childCount - 1; t.parent.GetChild(i) != t; i--)
+			{
+				RectTransform rt = t.parent.GetChild(i) as RectTransform;
+				Graphic g = rt != null ? rt.GetComponent<Graphic>() : null;
+				if (g != null && g.isActiveAndEnabled && rt.anchorMin.Equals(Vector2.zero) && rt.anchorMax.Equals(new Vector2(1f, 1f)))
+				{
+					go = g.gameObject;
+					break;
+				}
+			}
+		}
+		Type handler = kind switch { "click" => typeof(IPointerClickHandler), "down" => typeof(IPointerDownHandler), "up" => typeof(IPointerUpHandler),
+			"enter" => typeof(IPointerEnterHandler), "exit" => typeof(IPointerExitHandler), _ => typeof(IDragHandler) };
+		while (go.GetComponent(handler) == null && go.transform.parent != null)
+		{
+			go = go.transform.parent.gameObject;
+		}
+		return go;
 	}
 
 	static Vector3 ScreenPoint(GameObject go)

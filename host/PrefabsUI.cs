@@ -210,6 +210,9 @@ public static partial class Prefabs
 		item.Icon = Build.Obj("Icon", go, true);
 		item.ItemCount = Build.Text("Count", go, "0");
 		item.disabledIndicator = Build.Image("Disabled", go);
+		// Stretched over the row, it lies over the power-up's button
+		((RectTransform)item.disabledIndicator.transform).anchorMin = Vector2.zero;
+		((RectTransform)item.disabledIndicator.transform).anchorMax = new Vector2(1f, 1f);
 		Button("Store", go, item, nameof(item.OpenPowerUpsStore));
 	}
 

@@ -49,6 +49,18 @@ public class PowerUpTests : HostTest
 		Assert.False(Find(Pod).GetComponent<GUIPodScript>().isOccupied);
 	}
 
+	/// <summary>
+	/// With none left, the row's disabled indicator lies over the power-up's button and takes the touch.
+	/// </summary>
+	[Fact]
+	public void APowerUpWithNoneLeftIsNotApplied()
+	{
+		DefenseUnit turret = StartWithATurret();
+		OpenMenu();
+		Run("click " + Rows + "UpgradeMenuItem[2]/Icon/UpgradeItem", "run 0.5");
+		Assert.False(turret.isDoubleRate);
+	}
+
 	#region Durations and cooldowns
 	/// <summary>
 	/// Each power-up (the rows in the order of UnitDetails.xml) works for the Turret's duration of it,
