@@ -21,6 +21,12 @@ public static partial class Prefabs
 		Build.Add<LevelFailedMenu>(failed).LevelFailedInfoText = Build.Text("Info", failed);
 		GameObject won = EndMenu("LevelWonMenu", "Stage Complete", true);
 		Build.Add<LevelWonMenu>(won).rewardsContainer = Build.Obj("Rewards", won, true);
+		// The XP bar takes in the stage's XP and, on a new level, raises the level-up menu
+		XPBarScript xp = Build.Add<XPBarScript>(Build.Obj("XPBar", won, true));
+		xp.XPBar = Build.Child<Slider>("Bar", xp.gameObject);
+		xp.LevelText = Build.Text("Level", xp.gameObject);
+		xp.CurrentXPText = Build.Text("CurrentXP", xp.gameObject);
+		xp.RequiredXPText = Build.Text("RequiredXP", xp.gameObject);
 		RewardCard rewardCard = Build.Add<RewardCard>(Item("RewardCard"));
 		rewardCard.Icon = Build.Image("Icon", rewardCard.gameObject);
 		rewardCard.AmountText = Build.Text("Amount", rewardCard.gameObject);

@@ -34,5 +34,7 @@ public class PDVA_PlanetStageProperties
 	public int Power;
 	// Coins given when the stage is won (RewardSystem).
 	public int rewardCoins;
+	// XP given when the stage is won (RewardSystem).
+	public int rewardXP;
 	#endregion
 }

@@ -112,6 +112,7 @@ public class PlanetSystemDetails : Singleton<PlanetSystemDetails>, IInitCallBack
 			p.Crystals = IntAttr(e, "Crystals");
 			p.Power = IntAttr(e, "Power");
 			p.rewardCoins = IntAttr(e, "rewardCoins");
+			p.rewardXP = IntAttr(e, "rewardXP");
 			stage.stageProperties.Add(p);
 		}
 		return stage;

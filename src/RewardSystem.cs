@@ -5,7 +5,8 @@ using Soomla.Store.norlavia;
 
 /// <summary>
 /// The rewards for winning the current stage: the coins of its properties at the chosen
-/// difficulty, and as many again, as a double-coins reward, for a player who owns double coins.
+/// difficulty, and as many again, as a double-coins reward, for a player who owns double coins;
+/// then its XP, given through ProgressionManager.
 /// </summary>
 public class RewardSystem : Singleton<RewardSystem>
 {
@@ -13,7 +14,14 @@ public class RewardSystem : Singleton<RewardSystem>
 	{
 		foreach (VirtualItemReward reward in GetRewardsForCurrentLevel())
 		{
-			StoreInventory.GiveItem(reward.AssociatedItemId, reward.Amount);
+			if (reward.ID == "XP")
+			{
+				Singleton<ProgressionManager>.Instance.GiveXP(reward.Amount);
+			}
+			else
+			{
+				StoreInventory.GiveItem(reward.AssociatedItemId, reward.Amount);
+			}
 		}
 	}
 
@@ -28,6 +36,7 @@ public class RewardSystem : Singleton<RewardSystem>
 		{
 			rewards.Add(new VirtualItemReward(StoreAssets.DOUBLE_COINS_ID, "Double Coins", StoreAssets.COIN_CURRENCY_ITEM_ID, coins));
 		}
+		rewards.Add(new VirtualItemReward("XP", "Experience Points", "XP", CurrentGame.currentStageProps.rewardXP));
 		return rewards;
 	}
 }

@@ -31,10 +31,10 @@ public class StageTests : HostTest
 	}
 
 	[Fact]
-	public void WithAWeaponOnEveryLaneTheStageIsWonWithItsRewardAndSavedAsComplete()
+	public void WithAWeaponOnEveryLaneTheStageIsWonWithItsRewardsAndSavedAsComplete()
 	{
 		StartTestLevel("Turret", "LaserTurret", "FireCannon", "RocketLauncher");
-		Run("click GeneralPool/UnitSelectMenu/Defend");
+		Run("click GeneralPool/UnitSelectMenu/Defend", "call GameCanvas GeneralHelperMethods.GiveXP 15");
 		// The turret slot recharges in 5 seconds
 		Place("SlotsLeft/0", "WeaponPod1");
 		Place("SlotsLeft/1", "WeaponPod2");
@@ -45,8 +45,15 @@ public class StageTests : HostTest
 
 		string shown = Run("run 32", "show GeneralPool/LevelWonMenu", "show GameCanvas/Progress");
 		Assert.Contains("Amount \"50\"", shown);
+		Assert.Contains("Amount \"10\"", shown);
 		Assert.Contains("Progress [7/7]", shown);
 		Assert.True(Singleton<GameDataManager>.Instance.GetStageCompletionStatus("EudoraS1", DifficultyLevel.name.Normal));
+
+		// With the 15 XP given before, its 10 reach level 2 (at 25): the won menu's XP bar raises the level-up
+		shown += Run("run 3", "show GeneralPool/LevelUpMenu");
+		Assert.Contains("Notification: Weapons can now be Upgraded to Level 2", shown);
+		Assert.Contains("Amount \"Weapon Upgrade\"", shown);
+		Assert.Contains("Level \"2\"", Run("click GeneralPool/LevelWonMenu/MainMenu", "run 3", "show MainMenu/XPButton"));
 	}
 
 	[Fact]
