@@ -76,7 +76,8 @@ public class ProgressionManager : Singleton<ProgressionManager>
 			skillPoints += levelsGained;
 			PlayerPrefs.SetInt("HighestXPLevel", highestLevel);
 			PlayerPrefs.SetInt("SkillPoints", skillPoints);
-			Singleton<GameStatistics>.Instance.LogIncreasingStat("STAT_HIGHEST_XP_LEVEL", levelsGained);
+			// Raised to the highest level reached (the stat starts at 0, below level 1)
+			Singleton<GameStatistics>.Instance.LogIncreasingStat("STAT_HIGHEST_XP_LEVEL", highestLevel - PlayerPrefs.GetInt("STAT_HIGHEST_XP_LEVEL", 0));
 		}
 		if (updateXPPoints != null)
 		{

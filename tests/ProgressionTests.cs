@@ -17,6 +17,7 @@ public class ProgressionTests : HostTest
 		Run("call MainMenu GeneralHelperMethods.GiveXP 30", "run 1");
 		Assert.Contains("Level \"1\"", Run("show MainMenu/XPBar"));
 		Assert.Contains("Level \"2\"", Run("show MainMenu/XPButton"));
+		Assert.Equal(2, UnityEngine.PlayerPrefs.GetInt("STAT_HIGHEST_XP_LEVEL"));
 
 		Assert.Contains(Notification + "2", Run("run 1.5"));
 		string menu = Run("show GeneralPool/LevelUpMenu");
