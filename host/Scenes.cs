@@ -108,6 +108,7 @@ public static class Scenes
 		xp.RequiredXPText = Build.Text("RequiredXP", bar);
 		GameObject xpButton = Build.Button("XPButton", menu).gameObject;
 		Build.Add<XPButton>(xpButton).LevelText = Build.Text("Level", xpButton);
+		xpButton.GetComponent<Button>().onClick.AddListener(xpButton.GetComponent<XPButton>().OpenProfileMenu);
 	}
 
 	static void BuildSystemSelect()

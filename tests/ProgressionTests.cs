@@ -29,6 +29,14 @@ public class ProgressionTests : HostTest
 		Assert.Contains("RequiredXP \"100\"", bar);
 	}
 
+	[Fact]
+	public void TheXPButtonOpensTheProfile()
+	{
+		Boot();
+		Run("click MainMenu/XPButton");
+		Assert.True(Find("GeneralPool/UIProfile").activeInHierarchy);
+	}
+
 	#region Level for XP
 	/// <summary>
 	/// Level n+1 starts at 25 (1² + ... + n²) XP; each level reached gives a skill point; the upgrade
