@@ -61,6 +61,17 @@ public abstract class HostTest : IDisposable
 	}
 
 	/// <summary>
+	/// A new start of the game on the same save folder, up to the main menu.
+	/// </summary>
+	protected void Restart()
+	{
+		Engine.Reset(SaveDir);
+		DropDestroyedListeners();
+		Scenes.RegisterAll();
+		Boot();
+	}
+
+	/// <summary>
 	/// Boots and opens the test level (stage 1 of Eudora), its objectives dialog closed and its unit
 	/// select menu filled.
 	/// </summary>

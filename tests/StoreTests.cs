@@ -29,6 +29,11 @@ public class StoreTests : HostTest
 
 		Run("click " + Store + "/Close");
 		Assert.False(Find(Store).activeSelf);
+
+		// The balances are kept in the save folder for the next start
+		Restart();
+		Assert.Equal(1, StoreInventory.GetItemBalance(StoreAssets.DOUBLE_DAMAGE_ID));
+		Assert.Equal(20, StoreInventory.GetItemBalance(StoreAssets.COIN_CURRENCY_ITEM_ID));
 	}
 
 	#region Store branches

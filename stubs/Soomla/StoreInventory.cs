@@ -1,25 +1,48 @@
 // Stand-in for the Soomla store's StoreInventory (Soomla.Store), the item balances, for running the game's scripts without Unity.
-// Balances live in memory until Engine.Reset. Goods priced in another item can be bought; an item sold for
-// real money is never paid for, and only a test's own call (SetBalanceForTest) sets its balance.
+// Balances are kept on the device, as the store library keeps them: in StoreBalances.txt beside PlayerPrefs
+// under the persistent data folder (one "itemId balance" line each, written on every change, read again after
+// Engine.Reset). Goods priced in another item can be bought; an item sold for real money is never paid for,
+// and only a test's own call (SetBalanceForTest) sets its balance, in memory only.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace Soomla.Store
 {
 	public static class StoreInventory
 	{
-		static Dictionary<string, int> balances = new Dictionary<string, int>();
+		static Dictionary<string, int> marketBalances = new Dictionary<string, int>();
+		static Dictionary<string, int> balances;
+
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "StoreBalances.txt"); } }
 
 		static StoreInventory()
 		{
-			Engine.OnReset += () => balances.Clear();
+			Engine.OnReset += () => { marketBalances.Clear(); balances = null; };
+		}
+
+		// A real-money item's balance is kept in memory; the others' on the device
+		static Dictionary<string, int> BalancesOf(string itemId)
+		{
+			VirtualItem item;
+			if (StoreInfo.items.TryGetValue(itemId, out item) && (item as PurchasableVirtualItem)?.PurchaseType is PurchaseWithMarket)
+				return marketBalances;
+			if (balances == null)
+			{
+				balances = new Dictionary<string, int>();
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
+						balances[line.Split(' ')[0]] = int.Parse(line.Split(' ')[1]);
+			}
+			return balances;
 		}
 
 		public static int GetItemBalance(string itemId)
 		{
 			int balance;
-			balances.TryGetValue(itemId, out balance);
+			BalancesOf(itemId).TryGetValue(itemId, out balance);
 			return balance;
 		}
 
@@ -68,7 +91,12 @@ namespace Soomla.Store
 		static void SetBalance(string itemId, int balance)
 		{
 			int added = balance - GetItemBalance(itemId);
-			balances[itemId] = balance;
+			BalancesOf(itemId)[itemId] = balance;
+			if (BalancesOf(itemId) == balances)
+			{
+				Directory.CreateDirectory(Application.persistentDataPath);
+				File.WriteAllLines(FilePath, balances.Select(e => e.Key + " " + e.Value));
+			}
 			VirtualItem item;
 			StoreInfo.items.TryGetValue(itemId, out item);
 			if (item is VirtualGood)
