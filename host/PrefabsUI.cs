@@ -21,6 +21,12 @@ public static partial class Prefabs
 		Build.Add<LevelFailedMenu>(failed).LevelFailedInfoText = Build.Text("Info", failed);
 		GameObject won = EndMenu("LevelWonMenu", "Stage Complete", true);
 		Build.Add<LevelWonMenu>(won).rewardsContainer = Build.Obj("Rewards", won, true);
+		// The XP bar takes in the stage's XP and, on a new level, raises the level-up menu
+		XPBarScript xp = Build.Add<XPBarScript>(Build.Obj("XPBar", won, true));
+		xp.XPBar = Build.Child<Slider>("Bar", xp.gameObject);
+		xp.LevelText = Build.Text("Level", xp.gameObject);
+		xp.CurrentXPText = Build.Text("CurrentXP", xp.gameObject);
+		xp.RequiredXPText = Build.Text("RequiredXP", xp.gameObject);
 		RewardCard rewardCard = Build.Add<RewardCard>(Item("RewardCard"));
 		rewardCard.Icon = Build.Image("Icon", rewardCard.gameObject);
 		rewardCard.AmountText = Build.Text("Amount", rewardCard.gameObject);
@@ -210,6 +216,9 @@ public static partial class Prefabs
 		item.Icon = Build.Obj("Icon", go, true);
 		item.ItemCount = Build.Text("Count", go, "0");
 		item.disabledIndicator = Build.Image("Disabled", go);
+		// Stretched over the row, it lies over the power-up's button
+		((RectTransform)item.disabledIndicator.transform).anchorMin = Vector2.zero;
+		((RectTransform)item.disabledIndicator.transform).anchorMax = new Vector2(1f, 1f);
 		Button("Store", go, item, nameof(item.OpenPowerUpsStore));
 	}
 
