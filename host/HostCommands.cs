@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -14,6 +15,10 @@ using UnityEngine.UI;
 public class HostCommands
 {
 	const int FramesPerSecond = 60;
+	// The handler each pointer event looks for
+	static readonly Dictionary<string, Type> Handlers = new Dictionary<string, Type> {
+		{ "click", typeof(IPointerClickHandler) }, { "down", typeof(IPointerDownHandler) }, { "up", typeof(IPointerUpHandler) },
+		{ "enter", typeof(IPointerEnterHandler) }, { "exit", typeof(IPointerExitHandler) }, { "drag", typeof(IDragHandler) } };
 	readonly TextWriter output;
 
 	public HostCommands(TextWriter output)
@@ -172,9 +177,7 @@ public class HostCommands
 				}
 			}
 		}
-		Type handler = kind switch { "click" => typeof(IPointerClickHandler), "down" => typeof(IPointerDownHandler), "up" => typeof(IPointerUpHandler),
-			"enter" => typeof(IPointerEnterHandler), "exit" => typeof(IPointerExitHandler), _ => typeof(IDragHandler) };
-		while (go.GetComponent(handler) == null && go.transform.parent != null)
+		while (go.GetComponent(Handlers[kind]) == null && go.transform.parent != null)
 		{
 			go = go.transform.parent.gameObject;
 		}

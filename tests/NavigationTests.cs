@@ -111,9 +111,7 @@ public class NavigationTests : HostTest
 		}
 		if (earlierSession)
 		{
-			Engine.Reset(SaveDir);
-			Scenes.RegisterAll();
-			Boot();
+			Restart();
 		}
 		CurrentGame.currentSystemID = null;
 
