@@ -89,8 +89,11 @@ public class ServicesTests : HostTest
 	public void SetMWFUTurnsTheFlagOnOnlyForOne()
 	{
 		Boot();
-		Run(Helper("SetMWFU", "1"), Helper("SetMWFU", "2"));
-		Assert.False(Singleton<PlanetSystemDetails>.Instance.GetPlanetStage("test101").stageProperties[0].MWFU);
+		PDVA_PlanetStageProperties props = Singleton<PlanetSystemDetails>.Instance.GetPlanetStage("test101").stageProperties[0];
+		Run(Helper("SetMWFU", "1"));
+		Assert.True(props.MWFU);
+		Run(Helper("SetMWFU", "2"));
+		Assert.False(props.MWFU);
 	}
 
 	// A virtual item is given; one sold for real money is not
