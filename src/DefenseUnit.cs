@@ -583,6 +583,7 @@ public class DefenseUnit : MonoBehaviour, IReset, IInitialize, IDamageType, IPre
 		yield return new WaitForSeconds(1);
 
 		Singleton<GeneralPool>.Instance.returnItemToPool(upgradeEffect);
+		usedPoolObjectsInLifeTime.Remove(upgradeEffect);
 	}
 
 	void ReturnActiveUsedPoolObjects ()
@@ -611,8 +612,9 @@ public class DefenseUnit : MonoBehaviour, IReset, IInitialize, IDamageType, IPre
 	#region ResetToDefaults
 	public void ResetToDefaults()
 	{
-		// Cancels any pending mothership rotation tween so it cannot finish on a recycled unit.
-		LeanTween.cancel(gameObject);
+		// Cancels any pending mothership rotation tween, which runs on the parent, so it cannot
+		// finish on a recycled unit.
+		LeanTween.cancel(parent);
 		canCheck = false;
 		notYetPlaced = true;
 		enemyInSight = false;

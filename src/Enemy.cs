@@ -365,7 +365,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
 
     /// <summary>
     /// Splits fire damage over 5 ticks, rounded up. For example, 12 damage over 2 s becomes 3 per
-    /// tick every 0.4 s, 15 in all. After the last tick the ship counts as burning, and if it dies
+    /// tick every 0.4 s, 15 in all. The ship counts as burning until the fire ends, and if it dies
     /// then it passes half the total to its neighbours.
     /// </summary>
     IEnumerator TakeFireDamage(int totalDamage, float duration)
@@ -390,14 +390,14 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
                 StopCoroutine(fireEffectCoroutine);
             }
             fireEffectCoroutine = StartCoroutine(FireDamageEffect(fireEffectParticles, duration));
+            isOnFire = true;
+            fireDmgPts = totalDamage / 2;
 
             for (int i = 0; i < cycles; i++)
             {
                 _defense.DecreaseDefense(damageAtEachCycle, _objData);
                 yield return new WaitForSeconds(durationOfEachCycle);                
             }
-            isOnFire = true;
-            fireDmgPts = totalDamage / 2;
         }        
     }    
 
@@ -587,12 +587,12 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
 
     #region Head Start
     /// <summary>
-    /// Range(0, 101) gives 0 to 100 inclusive, so a chance of 100 always triggers and 0 still
-    /// triggers 1 time in 101.
+    /// Range(1, 101) gives 1 to 100 inclusive, so a chance of 100 always triggers and 0 never
+    /// does.
     /// </summary>
     void CheckForHeadStart()
     {
-        int rnd = UnityEngine.Random.Range(0, 101);
+        int rnd = UnityEngine.Random.Range(1, 101);
         if(rnd <= headStartChance)
         {
             headStartFX = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.FX, "HeadStart_FX").GetComponent<ParticleSystem>();
@@ -656,6 +656,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
     public void ResetToDefaults()
     {
         _defense.ResetHealth();
+        canFire = canFireOriginal;
         fireEffectCoroutine = null;
         fireEffectParticles.Stop(true);
         empEffectCoroutine = null;

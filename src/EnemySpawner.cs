@@ -30,6 +30,7 @@ public class EnemySpawner : MonoBehaviour {
     int tempWait;
     WarpJump warpJumpScript;
     bool isMotherShip;
+    int enemiesAheadOfMotherShip;
     /// <summary>
     /// Spawner objects are named with the lane name followed by "Spawner"; the part before it is
     /// the lane name.
@@ -99,7 +100,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         while (true)
         {
-            while (canSpawn)
+            while (canSpawn && enemyLevelsQueue.Count > 0)
             {
                 // System.Random.Next excludes its upper bound, so the wait is 4 to 7 whole
                 // seconds.
@@ -118,10 +119,12 @@ public class EnemySpawner : MonoBehaviour {
                 }
 
                 currEnemyLevel = enemyLevelsQueue.Dequeue();                
+                bool spawningMotherShip = isMotherShip && enemiesAheadOfMotherShip-- == 0;
                 currEnemyName = Singleton<EnemyDetails>.Instance.GetRandomEnemyForLevelOfCurrentBatch(currEnemyLevel);
                 enemyInstance = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.Enemy, currEnemyName);
                 // If the pool has no enemy of that name, the inner loop ends. The dequeued level
-                // is lost, and the outer loop retries every second while canSpawn stays true.
+                // is lost, and the outer loop retries every second while canSpawn stays true and
+                // levels are queued.
                 if (enemyInstance == null)
                 {
                     break;
@@ -130,12 +133,12 @@ public class EnemySpawner : MonoBehaviour {
                 if (enemySpawned != null)
                     enemySpawned(enemyInstance, this);
 
-                if (isMotherShip)
+                if (spawningMotherShip)
                 {
                     if (motherShipSpawned != null)
                         motherShipSpawned(enemyInstance, this);
-                    // Only the first enemy spawned after RegisterMothership is reported as the
-                    // mothership.
+                    // Only the enemy dequeued from the mothership's place in the queue is reported
+                    // as the mothership.
                     isMotherShip = false;
                 }
                 
@@ -178,11 +181,14 @@ public class EnemySpawner : MonoBehaviour {
     public void RegisterMothership(string motherShipID)
     {
         int currLevel = Singleton<EnemyDetails>.Instance.GetLevelForEnemy(motherShipID);
-        // A level of 0 is not queued, yet the next spawn is still flagged as the mothership.
+        // A level of 0 is not queued, and then no spawn is flagged as the mothership.
         if (currLevel != 0)
+        {
+            enemiesAheadOfMotherShip = enemyLevelsQueue.Count;
             enemyLevelsQueue.Enqueue(currLevel);        
+            isMotherShip = true;
+        }
         canSpawn = true;
-        isMotherShip = true;
     }
 
     public Vector3 GetSpawnPoint()

@@ -111,10 +111,13 @@ public class GUIPodScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
         RangeSightSystem.showRangeForPods -= HandleshowRangeForPods;
         hideRange -= HandlehideRange;
 
-        // A disabled pod forgets its unit. If it is enabled again, it reports empty even when the
-        // unit still sits on it.
-        isOccupied = false;
-        placedUnit = null;
+        // A disabled pod keeps a unit that still sits on it, so that enabled again it still reports
+        // it; only one that has already gone back to the pool is forgotten.
+        if (placedUnit != null && !placedUnit.activeInHierarchy)
+        {
+            isOccupied = false;
+            placedUnit = null;
+        }
     }
     #endregion
 
@@ -320,9 +323,9 @@ public class GUIPodScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
     {
         if (draggingObject != null)
         {
-            if (unitDocked)
+            if (unitDocked || isLocked)
             {
-                //if there is a unit docked in this tile,return the current unit to the bank
+                //if there is a unit docked in this tile or it is locked,return the current unit to the bank
                 gameManager.constants.ReturnSelectedUnitObject();
             }
 
@@ -509,8 +512,8 @@ public class GUIPodScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
                 //relay a message that a slot just accepted a prefab of this type
                 slotItemDropped(droppedObject);
 
-                // Units preset on the pod are placed without the placement sound. These flags stay
-                // set, so later drops on this pod are silent too.
+                // Units preset on the pod are placed without the placement sound. DropUnit clears
+                // these flags once its unit is down, so later drops on this pod play it.
                 if (!preInitCrystals && !preInitPower && !preInitWeapon)
                 {
                     Singleton<AudioManager>.Instance.PlayAudioClip("ui_pod_place", 0.5f);
@@ -556,6 +559,7 @@ public class GUIPodScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
         GameObject unit = Singleton<GeneralPool>.Instance.getItemFromPool(unitTag, name);
 
         dropItem(unit);
+        preInitPower = preInitCrystals = preInitWeapon = false;
     }
 
 }

@@ -20,6 +20,10 @@ public class InAppMarketProductLoader : MonoBehaviour {
 		StoreUITab.tabOpened += HandletabOpened;
 	}
 
+	void OnDestroy(){
+		StoreUITab.tabOpened -= HandletabOpened;
+	}
+
 	/// <summary>
 	/// Only the coin-pack tab loads currency packs and only the scanners tab loads market items;
 	/// other tabs leave the current list as it is.
@@ -93,6 +97,8 @@ public class InAppMarketProductLoader : MonoBehaviour {
 	}
 
 	void UnLoadProducts(){
+		// A load still running for an earlier opening stops, so it adds no second copy.
+		StopAllCoroutines ();
 		for (int i = 0; i < storeItemsList.Count; i++) {
 			Singleton<GeneralPool>.Instance.returnItemToPool (storeItemsList [i]);
 		}

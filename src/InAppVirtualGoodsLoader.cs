@@ -17,6 +17,10 @@ public class InAppVirtualGoodsLoader : MonoBehaviour {
 		StoreUITab.tabOpened += HandletabOpened;
 	}
 
+	void OnDestroy(){
+		StoreUITab.tabOpened -= HandletabOpened;
+	}
+
 	void HandletabOpened (StoreUI.StoreTabs tabType)
 	{
 		if (tabType == StoreUI.StoreTabs.PowerUps) {
@@ -55,6 +59,8 @@ public class InAppVirtualGoodsLoader : MonoBehaviour {
 	}
 
 	void UnloadProducts(){
+		// A load still running for an earlier opening stops, so it adds no second copy.
+		StopAllCoroutines ();
 		for (int i = 0; i < virtualGoodsList.Count; i++) {
 			Singleton<GeneralPool>.Instance.returnItemToPool (virtualGoodsList [i]);
 		}

@@ -25,10 +25,10 @@ public class ItemDropper : MonoBehaviour {
 		if (DropChance == 100) {			
 			Singleton<ItemDropSystem> .Instance.DropRandomItemsAtPosition (transform.position, NumberOfDrops, canDropList);
 		} else if(DropChance > 0 && DropChance <=99) {
-			// Range(0, 100) gives 0 to 99 and the test uses <=, so a chance of N hits on N+1 of
-			// 100 rolls, for example 50 gives 51%.
+			// Range(0, 100) gives 0 to 99 and the test uses <, so a chance of N hits on N of
+			// 100 rolls, for example 50 gives 50%.
 			rand = Random.Range (0, 100);
-			if (rand <= DropChance) {
+			if (rand < DropChance) {
 				Singleton<ItemDropSystem> .Instance.DropRandomItemsAtPosition (transform.position, NumberOfDrops, canDropList);			
 			}
 		} 

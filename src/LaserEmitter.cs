@@ -131,6 +131,10 @@ public class LaserEmitter : MonoBehaviour, IReset, IInitialize, IWeapon {
             for (int i = 0; i < laserLines.Count; i++) {
                 laserLines[i].ResetToDefaults();
             }
+            // The lasers go back to the pool; the next init takes new ones.
+            for (int i = 0; i < lasers.Count; i++) {
+                generalPool.returnItemToPool(lasers[i]);
+            }
             lasers.Clear();
             laserLines.Clear();
             canHit = false;
@@ -211,6 +215,10 @@ public class LaserEmitter : MonoBehaviour, IReset, IInitialize, IWeapon {
 
     IEnumerator FireLaser() {
         canHit = true;
+        // The timer of a beam that ended early is stopped, so it cannot cut this beam short.
+        if (hitTimeCoroutine != null) {
+            StopCoroutine(hitTimeCoroutine);
+        }
         hitTimeCoroutine = StartCoroutine(CheckForHitTime());
         while (canHit) {
             // Linecast from raycastPoint to the range edge; the first enemy collider on that line

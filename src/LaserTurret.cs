@@ -115,7 +115,7 @@ public class LaserTurret : MonoBehaviour, IReset, IInitialize, IWeapon
     /// </summary>
     public void ResetToDefaults()
     {
-        isCoolingDown = false;
+        CancelCoolDown();
         LeftGunAnimator.transform.localPosition = leftGunPos;
         RightGunAnimator.transform.localPosition = rightGunPos;
     }

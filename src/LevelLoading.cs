@@ -10,6 +10,8 @@ public class LevelLoading : MonoBehaviour {
 	/// opaque.
 	/// </summary>
 	public void ShowLoading(Action callBack){
+		// Stops a fade-out still running, so it cannot hide the cover during or after this fade-in.
+		LeanTween.cancel (this.gameObject);
 		cg.alpha = 0f;
 		gameObject.SetActive (true);
 		LeanTween.value (this.gameObject, (float val) => {

@@ -254,8 +254,8 @@ public class LevelUI : MonoBehaviour {
 		for (int i = n; i < m; i++) {
 			GameObject uiSlot = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.UI,"UnitSlot");
 			uiSlot.transform.SetParent(SlotsRight.transform);
-			// n is not counted up in this loop, so all right-hand slots share one name.
-			uiSlot.name = n.ToString ();
+			// Named by their index, as on the left, so that the name order is the fill order.
+			uiSlot.name = i.ToString ();
 			uiSlot.transform.localScale = Vector3.one;
 			UnitSlotsList.Add (uiSlot);
 		}

@@ -264,5 +264,11 @@ public class PlasmaCannon : MonoBehaviour,IReset,IInitialize,IWeapon
 		// the flag false when its wait ends.
 		isCoolingDown = false;
 		StopCharge ();
+		// The charge effect goes back to the pool; the next init takes a new one.
+		if (chargeFX != null)
+		{
+			generalPool.returnItemToPool(chargeFX.gameObject);
+			chargeFX = null;
+		}
 	}
 }

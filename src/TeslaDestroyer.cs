@@ -218,6 +218,11 @@ public class TeslaDestroyer : MonoBehaviour, IReset, IInitialize, IWeapon {
     IEnumerator FireTesla()
     {
         canHit = true;
+        // The timer of a strike that ended early is stopped, so it cannot cut this strike short.
+        if (hitTimeCoroutine != null)
+        {
+            StopCoroutine(hitTimeCoroutine);
+        }
         hitTimeCoroutine = StartCoroutine(CheckForHitTime());
         while (canHit)
         {
@@ -244,7 +249,8 @@ public class TeslaDestroyer : MonoBehaviour, IReset, IInitialize, IWeapon {
             else
             {
                 // Nothing on the line ends the strike now. The hit-time coroutine keeps running
-                // and still starts the cooldown when hitTime elapses.
+                // and still starts the cooldown when hitTime elapses, unless a new strike begins
+                // first.
                 currentTarget = null;
                 newTarget = null;
                 firing = false;

@@ -232,8 +232,10 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             this.initMode = true;
             this.isCoolingDown = false;
         }        
-        // Cancels a running cooldown tween so that CooldownFinished does not fire after the reset.
+        // Cancels a running cooldown tween so that CooldownFinished does not fire after the reset;
+        // the slot is then no longer cooling down, assignable or not.
         LeanTween.cancel(this.gameObject);
+        this.isCoolingDown = false;
         this.isPodAvailable = true;
         ResetSlotCoverState();
         ResetSlotParams();

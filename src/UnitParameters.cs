@@ -15,6 +15,8 @@ public class UnitParameters: MonoBehaviour
     private float baseLifeTime;
     private float baseRadiusRange;
     private float baseCoolDownTime;
+    private float upgradedChargeTime;
+    private float upgradedCoolDownTime;
     private int baseDamage;
     private int baseHealth;
     
@@ -79,11 +81,11 @@ public class UnitParameters: MonoBehaviour
         // an earlier Initialize on a pooled object are not cleared.
         if (this.baseChargeTime > 0)
         {
-            this.chargeTime = baseChargeTime / (1 + (multiplierPercent / 100f));
+            this.chargeTime = this.upgradedChargeTime = baseChargeTime / (1 + (multiplierPercent / 100f));
         }
         if (this.baseCoolDownTime > 0)
         {
-            this.coolDownTime = baseCoolDownTime / (1 + (multiplierPercent / 100f));
+            this.coolDownTime = this.upgradedCoolDownTime = baseCoolDownTime / (1 + (multiplierPercent / 100f));
         }
         if (this.baseLifeTime > 0)
         {
@@ -103,30 +105,29 @@ public class UnitParameters: MonoBehaviour
     /// </summary>
     public void StartDoubleDamage()
     {
-        // Doubles the base damage, not the upgraded damage. EndDoubleDamage also falls back to the
-        // base, which drops the upgrade bonus.
-        this.damage.DamagePoints = 2 * baseDamage;
+        // Doubles the upgraded damage; EndDoubleDamage goes back to it.
+        this.damage.DamagePoints = 2 * this.damage.MaxDamage;
     }
 
     // Dealocate power. Restore the damage point to its old state.
     public void EndDoubleDamage()
     {
-        this.damage.DamagePoints = this.baseDamage;
+        this.damage.DamagePoints = this.damage.MaxDamage;
     }
 
     // Start doubling the recharge rate. Meaning cut the rechage times in half.
     public void StartDoubleRate()
     {
-        // Halves the base times, so any upgrade reduction is lost until Initialize runs again.
-        this.chargeTime = baseChargeTime / 2;
-        this.coolDownTime = baseCoolDownTime / 2;
+        // Halves the upgraded times; EndDoubleRate goes back to them.
+        this.chargeTime = upgradedChargeTime / 2;
+        this.coolDownTime = upgradedCoolDownTime / 2;
     }
 
     // Dealocate power. Restore old recharge rate.
     public void EndDoubleRate()
     {
-        this.chargeTime = baseChargeTime;
-        this.coolDownTime = baseCoolDownTime;
+        this.chargeTime = upgradedChargeTime;
+        this.coolDownTime = upgradedCoolDownTime;
     }
 
     // Reset the parameters

@@ -109,7 +109,7 @@ public class VELTEREL_Utilities
 	public static bool GetChance(int chance)
 	{
 		//generate random number
-		int randVal = UnityEngine.Random.Range(0, 101);
+		int randVal = UnityEngine.Random.Range(1, 101);
 		
 		if(randVal <= chance)
 		{
@@ -124,9 +124,9 @@ public class VELTEREL_Utilities
 		float offsetDueToXScale = 1;
 		float offsetDueToYScale = 1;
 
-		// Both axes are scaled only when the widths differ. For example, a 1080-wide reference on
+		// Both axes are scaled when either size differs. For example, a 1080-wide reference on
 		// a 540-wide screen doubles x.
-		if (scaler.referenceResolution.x != Screen.width)
+		if (scaler.referenceResolution.x != Screen.width || scaler.referenceResolution.y != Screen.height)
 		{
 			offsetDueToXScale = scaler.referenceResolution.x / (float)Screen.width;
 			offsetDueToYScale = scaler.referenceResolution.y / (float)Screen.height;

@@ -53,6 +53,9 @@ public class XPBarScript : MonoBehaviour
 
 	void HandleupdateXPPoints ()
 	{
+        // A tween still running from an earlier update is dropped; this one starts from where the
+        // bar stands, so a level-up not yet shown is shown once.
+        LeanTween.cancel(this.gameObject);
         newCurrXPBuffer = Singleton<ProgressionManager>.Instance.CurrLevelXP;
         newNextLevelXPBuffer = Singleton<ProgressionManager>.Instance.NextLevelXP;
 

@@ -26,6 +26,13 @@ public class XPLevelHelper
 
     public static int GetLevelForXP(int XP)
     {
+        // Below the first level's XP the cubic has no single real root (h is negative); the
+        // level is 0.
+        if (XP < xpConst)
+        {
+            return 0;
+        }
+
         //Assign XP to d
         d = -(XP/xpConst);
 

@@ -86,12 +86,13 @@ public class UtilitiesTests : HostTest
 		Assert.Equal(new Vector2(100f, 50f), VELTEREL_Utilities.GetScreenPosForObject(inOverlay));
 		Assert.Equal(new Vector2(Screen.width / 2f, Screen.height / 2f), VELTEREL_Utilities.GetScreenPosForObject(inWorld));
 
-		// The screen is 1280 x 720; a 1920-wide reference scales by 1.5, a 1280-wide one not at all
+		// The screen is 1280 x 720; a 1920 x 1080 reference scales both by 1.5, a 1280 x 1080 one
+		// only the height
 		CanvasScaler scaler = overlay.AddComponent<CanvasScaler>();
 		scaler.referenceResolution = new Vector2(1920f, 1080f);
 		Assert.Equal(new Vector2(150f, 75f), VELTEREL_Utilities.GetScaledScreenPos(new Vector2(100f, 50f), scaler));
-		scaler.referenceResolution = new Vector2(1280f, 1000f);
-		Assert.Equal(new Vector2(100f, 50f), VELTEREL_Utilities.GetScaledScreenPos(new Vector2(100f, 50f), scaler));
+		scaler.referenceResolution = new Vector2(1280f, 1080f);
+		Assert.Equal(new Vector2(100f, 75f), VELTEREL_Utilities.GetScaledScreenPos(new Vector2(100f, 50f), scaler));
 	}
 
 	[Theory]
