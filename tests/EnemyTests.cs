@@ -9,9 +9,9 @@ using Xunit;
 public class EnemyTests : HostTest
 {
 	// What a shot of this type does on hitting the ship
-	static void Hit(Enemy enemy, int damage, DamageSystem.DamageType type)
+	static void Hit(Enemy enemy, int damage, DamageSystem.DamageType type, float duration = 2f)
 	{
-		enemy.Damage.RecieveDamage(damage, enemy.ObjData, type, 2f);
+		enemy.Damage.RecieveDamage(damage, enemy.ObjData, type, duration);
 	}
 
 	[Fact]
@@ -106,6 +106,26 @@ public class EnemyTests : HostTest
 	}
 
 	/// <summary>
+	/// A ship burns from a fire's hit until the fire ends (a later hit sets a new end); one whose fire
+	/// has ended spreads none when it dies later, even if an earlier, longer fire ticked past that end.
+	/// </summary>
+	[Fact]
+	public void AShipWhoseFireHasEndedSpreadsNoFireOnDeath()
+	{
+		OpenTestLevel();
+		Enemy burnt = WeaponTests.Spawn("Scout", 2, 4f);
+		Enemy near = WeaponTests.Spawn("Scout", 2, 4.5f);
+		Hit(burnt, 10, DamageSystem.DamageType.Fire, 4f);
+		Run("run 1");
+		Hit(burnt, 10, DamageSystem.DamageType.Fire);
+		Run("run 3.5");
+		Hit(burnt, 60, DamageSystem.DamageType.Normal);
+		Assert.False(burnt.gameObject.activeSelf);
+		Run("run 4.5");
+		Assert.Equal(60, near.Defense.Health);
+	}
+
+	/// <summary>
 	/// EMP holds a ship still with its guns off for the hit's duration, then it flies and fires again;
 	/// a mothership stops only for EMPMega. The hull takes the damage either way.
 	/// </summary>
@@ -126,6 +146,22 @@ public class EnemyTests : HostTest
 		Run("run 1.5");
 		Assert.Equal(-enemy.speed, enemy.RB2D.velocity.y);
 		Assert.Equal(enemy.IsMothership, enemy.canFire);
+	}
+
+	/// <summary>
+	/// A gunship that dies frozen by EMP, its guns off, comes back from the pool with its guns on.
+	/// </summary>
+	[Fact]
+	public void AShipKilledWhileFrozenByEmpFiresAgainWhenReused()
+	{
+		OpenTestLevel();
+		Enemy gunship = WeaponTests.Spawn("Gunship", 2, 5f);
+		Hit(gunship, 10, DamageSystem.DamageType.EMP);
+		Run("run 0.5");
+		Hit(gunship, 150, DamageSystem.DamageType.Mega);
+		Assert.False(gunship.gameObject.activeSelf);
+		Assert.Same(gunship, WeaponTests.Spawn("Gunship", 2, 5f));
+		Assert.True(gunship.canFire);
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -125,5 +127,37 @@ public class StageTests : HostTest
 		Place("SlotsLeft/1", "WeaponPod2");
 		Run("run 1");
 		Assert.Equal(225, Singleton<ResourceManager>.Instance.CP);
+	}
+
+	/// <summary>
+	/// A spawner with nothing queued (a mothership unknown to the enemy list queues nothing) waits,
+	/// and spawns what is queued later; of a regular enemy and the mothership queued after it, only
+	/// the mothership is reported as such. The spawner is one more on lane 1, which SpawnManager
+	/// does not fill.
+	/// </summary>
+	[Fact]
+	public void ASpawnerWaitsOutAnEmptyQueueAndReportsOnlyItsMothership()
+	{
+		StartTestLevel("Turret", "LaserTurret", "FireCannon", "EMPCannon");
+		GameObject go = new GameObject("Lane1Spawner");
+		go.transform.SetParent(Find("Lane1").transform);
+		go.transform.position = Find("Lane1/Lane1Spawner").transform.position;
+		EnemySpawner spawner = go.AddComponent<EnemySpawner>();
+		List<Enemy> reported = new List<Enemy>();
+		Action<GameObject, EnemySpawner> onMothership = (ship, from) => { if (from == spawner) reported.Add(ship.GetComponent<Enemy>()); };
+		EnemySpawner.motherShipSpawned += onMothership;
+		try
+		{
+			spawner.RegisterMothership("NoSuchShip");
+			Run("click GeneralPool/UnitSelectMenu/Defend", "run 8");
+			spawner.RegisterEnemyAndGetItsValue(1);
+			spawner.RegisterMothership("mothership1");
+			Run("run 16");
+			Assert.True(Assert.Single(reported).IsMothership);
+		}
+		finally
+		{
+			EnemySpawner.motherShipSpawned -= onMothership;
+		}
 	}
 }

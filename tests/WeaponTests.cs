@@ -98,4 +98,18 @@ public class WeaponTests : HostTest
 		}
 		Assert.Equal(level == UpgradeChain.UnitUpgradeLevel.five, turret.transform.Find("Level5Badge").gameObject.activeSelf);
 	}
+
+	/// <summary>
+	/// A laser emitter takes a beam per gun from the pool when placed, and gives them back when it
+	/// goes back to the pool itself (sold or destroyed); placed again, it has two beams out again.
+	/// </summary>
+	[Fact]
+	public void ALaserEmitterGivesItsBeamsBackWhenItGoesBackToThePool()
+	{
+		OpenTestLevel();
+		GameObject emitter = Place("LaserEmitter", 1);
+		Singleton<GeneralPool>.Instance.returnItemToPool(emitter);
+		Assert.Same(emitter, Place("LaserEmitter", 2));
+		Assert.Equal(2, Run("show GeneralPool").Split("LaserBeam").Length - 1);
+	}
 }
