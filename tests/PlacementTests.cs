@@ -61,17 +61,25 @@ public class PlacementTests : HostTest
 	}
 
 	/// <summary>
-	/// WeaponPod5 is locked in the scene.
+	/// WeaponPod5 is locked in the scene; a unit tapped or dragged onto it goes back.
 	/// </summary>
 	[Theory]
 	[InlineData("SlotsRight/CrystalSlot", "ModulePod1", true)]
 	[InlineData("SlotsRight/CrystalSlot", "WeaponPod1", false)]
 	[InlineData("SlotsLeft/0", "ModulePod1", false)]
 	[InlineData("SlotsLeft/0", "WeaponPod5", false)]
-	public void PodsTakeOnlyTheirKindOfUnitAndLockedPodsNone(string slot, string pod, bool placed)
+	[InlineData("SlotsLeft/0", "WeaponPod5", false, true)]
+	public void PodsTakeOnlyTheirKindOfUnitAndLockedPodsNone(string slot, string pod, bool placed, bool drag = false)
 	{
 		StartTestLevel();
-		Place(slot, pod);
+		if (drag)
+		{
+			Run("down GameCanvas/" + slot, "exit GameCanvas/" + slot, "up GameCanvas/" + slot + " WorldCanvas/Pods/" + pod, "run 0.1");
+		}
+		else
+		{
+			Place(slot, pod);
+		}
 		Assert.Equal(placed, Pod(pod).isOccupied);
 		Assert.Equal(placed ? 250 : 300, Crystals);
 		Assert.Null(Singleton<GameManager>.Instance.constants.currentSelectedUnitObject);
@@ -95,6 +103,47 @@ public class PlacementTests : HostTest
 		Run("run 5.5");
 		Assert.True(SlotButton(Find("GameCanvas/SlotsLeft/0")).interactable);
 		Assert.False(SlotButton(Find("GameCanvas/SlotsRight/CrystalSlot")).interactable);
+	}
+
+	/// <summary>
+	/// A pod disabled and enabled again keeps the unit on it: a second unit goes back, and the
+	/// first one's death frees the pod.
+	/// </summary>
+	[Fact]
+	public void APodEnabledAgainKeepsItsUnit()
+	{
+		StartTestLevel();
+		Place("SlotsLeft/0", "WeaponPod2");
+		GameObject turret = Pod("WeaponPod2").placedUnit;
+		Pod("WeaponPod2").gameObject.SetActive(false);
+		Pod("WeaponPod2").gameObject.SetActive(true);
+		Run("run 5.5");
+		Place("SlotsLeft/0", "WeaponPod2");
+		Assert.Equal(250, Crystals);
+		Assert.Same(turret, Pod("WeaponPod2").placedUnit);
+
+		turret.GetComponent<DefenseUnit>().KillIt();
+		Assert.False(Pod("WeaponPod2").isOccupied);
+		Assert.Equal(4, Singleton<GameManager>.Instance.GetPodAvailCountForPodType(GUIPodScript.PodType.WeaponPod));
+	}
+
+	/// <summary>
+	/// The crystal module slot, not assignable, reset while recharging is no longer recharging: cut
+	/// off by a lack of crystals, it comes back when they come with a free module pod.
+	/// </summary>
+	[Fact]
+	public void AFixedSlotResetWhileRechargingIsEnabledAgainWhenItCanBeUsed()
+	{
+		StartTestLevel();
+		Place("SlotsRight/CrystalSlot", "ModulePod1");
+		Find("GameCanvas/SlotsRight/CrystalSlot").GetComponent<UIUnitSlot>().ResetToDefaults();
+		Pod("ModulePod1").placedUnit.GetComponent<ResourceProductionUnit>().Sell();
+		Place("SlotsRight/2", "WeaponPod1");
+		Place("SlotsLeft/1", "WeaponPod2");
+		Assert.False(SlotButton(Find("GameCanvas/SlotsRight/CrystalSlot")).interactable);
+
+		Singleton<ResourceManager>.Instance.IncreaseCrystals(50);
+		Assert.True(SlotButton(Find("GameCanvas/SlotsRight/CrystalSlot")).interactable);
 	}
 
 	[Fact]

@@ -61,6 +61,51 @@ public class PowerUpTests : HostTest
 		Assert.False(turret.isDoubleRate);
 	}
 
+	/// <summary>
+	/// A power-up on a unit of a saved upgrade level (five: PlasmaCannon's damage 60, charge 1.5 s and
+	/// cooldown 3 s doubled or halved) works from its upgraded stats and, run out, leaves them.
+	/// </summary>
+	[Theory]
+	[InlineData("double_damage_upg", 2, 1)]
+	[InlineData("double_rate_upg", 1, 2)]
+	public void APowerUpOnAnUpgradedUnitStartsFromAndEndsAtItsUpgradedStats(string id, int damageTimes, float rateTimes)
+	{
+		OpenTestLevel();
+		Singleton<GameDataManager>.Instance.SetUnitUpgradeLevel("PlasmaCannon", UpgradeChain.UnitUpgradeLevel.five);
+		GameObject cannon = WeaponTests.Place("PlasmaCannon", 1);
+		UnitParameters stats = cannon.GetComponent<UnitParameters>();
+		StoreInventory.GiveItem(id, 1);
+		Run("run 0.1");
+		cannon.GetComponent<DefenseUnit>().HandleUpgradeUnit(id, 15);
+		Assert.Equal(120 * damageTimes, stats.DamagePts);
+		Assert.Equal(0.75f / rateTimes, stats.ChargeTime, 3);
+		Assert.Equal(1.5f / rateTimes, stats.CoolDownTime, 3);
+
+		Run("run 15.5");
+		Assert.Equal(120, stats.DamagePts);
+		Assert.Equal(0.75f, stats.ChargeTime, 3);
+		Assert.Equal(1.5f, stats.CoolDownTime, 3);
+	}
+
+	/// <summary>
+	/// An upgrade effect that has run out goes back to the pool and is no longer the unit's, so the
+	/// unit's reset does not take it from the next unit the pool hands it to.
+	/// </summary>
+	[Fact]
+	public void AnEndedUpgradeEffectStaysWithTheNextUnitWhenItsFirstUnitIsReset()
+	{
+		OpenTestLevel();
+		DefenseUnit first = WeaponTests.Place("Turret", 1).GetComponent<DefenseUnit>();
+		DefenseUnit second = WeaponTests.Place("Turret", 2).GetComponent<DefenseUnit>();
+		StoreInventory.GiveItem("double_damage_upg", 2);
+		Run("run 0.1");
+		first.HandleUpgradeUnit("double_damage_upg", 1);
+		Run("run 2.5");
+		second.HandleUpgradeUnit("double_damage_upg", 15);
+		first.KillIt();
+		Assert.NotNull(second.gameObject.GetComponentInChildren<UpgradeEffect>());
+	}
+
 	#region Durations and cooldowns
 	/// <summary>
 	/// Each power-up (the rows in the order of UnitDetails.xml) works for the Turret's duration of it,
