@@ -29,6 +29,20 @@ public class ProgressionTests : HostTest
 		Assert.Contains("RequiredXP \"100\"", bar);
 	}
 
+	/// <summary>
+	/// XP given again while the bar still shows a level-up joins it: the level-up is announced and
+	/// its menu opened once.
+	/// </summary>
+	[Fact]
+	public void XPGivenDuringALevelUpShowsTheLevelUpOnce()
+	{
+		Boot();
+		string log = Run("call MainMenu GeneralHelperMethods.GiveXP 30", "run 1", "call MainMenu GeneralHelperMethods.GiveXP 5", "run 5");
+		Assert.Single(Regex.Matches(log, Notification));
+		Assert.Single(Regex.Matches(Run("show GeneralPool"), "LevelUpMenu"));
+		Assert.Contains("Bar [10/100]", Run("show MainMenu/XPBar"));
+	}
+
 	[Fact]
 	public void TheXPButtonOpensTheProfile()
 	{

@@ -38,7 +38,8 @@ public class StoreTests : HostTest
 
 	#region Store branches
 	/// <summary>
-	/// Each tab shows its panel alone, and opening it again lists its products once.
+	/// Each tab shows its panel alone, and opening it again lists its products once, also in a new
+	/// window after the first was destroyed.
 	/// </summary>
 	[Theory]
 	[InlineData("PowerUps", "Double Damage Power-Up|Double Rate Of Fire Power-Up|Weapon Shields Power-Up|Meteor Strike Super Power")]
@@ -52,6 +53,11 @@ public class StoreTests : HostTest
 			"click " + Store + "/Tabs/" + tab, "run 1", "show " + Store + "/Panels");
 		Assert.Equal(new[] { "  " + tab }, System.Linq.Enumerable.Select(Regex.Matches(panels, "^  \\w+", RegexOptions.Multiline), m => m.Value));
 		MatchCollection shown = Regex.Matches(panels, "Description \"(.*)\"");
+		Assert.Equal(products.Split('|'), System.Linq.Enumerable.Select(shown, m => m.Groups[1].Value));
+
+		// A window destroyed (as with its scene) leaves no loader listening: a new window lists them all
+		Object.Destroy(Find(Store));
+		shown = Regex.Matches(Run("run 0.1", "click MainMenu/Store", "click " + Store + "/Tabs/" + tab, "run 1", "show " + Store + "/Panels"), "Description \"(.*)\"");
 		Assert.Equal(products.Split('|'), System.Linq.Enumerable.Select(shown, m => m.Groups[1].Value));
 	}
 
