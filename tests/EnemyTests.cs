@@ -83,46 +83,29 @@ public class EnemyTests : HostTest
 	}
 
 	/// <summary>
-	/// Fire burns in five ticks; a ship still burning from an earlier hit when it dies passes half of
-	/// that fire to the ships within reach, and none to those further off.
+	/// Fire burns in five ticks, and a later hit sets a new end to it; a ship still burning when it
+	/// dies passes half of that fire to the ships within reach, and none to those further off. One
+	/// whose fire has ended passes none, even if an earlier, longer fire ticked on past that end.
 	/// </summary>
-	[Fact]
-	public void FireBurnsInFiveTicksAndABurningShipSpreadsHalfOfItOnDeath()
+	[Theory]
+	[InlineData(2f, "1.2", 50)]
+	[InlineData(4f, "3.5", 60)]
+	public void FireBurnsInFiveTicksAndABurningShipSpreadsHalfOfItOnDeath(float firstFire, string deathAfter, int nearHealth)
 	{
 		OpenTestLevel();
 		Enemy burning = WeaponTests.Spawn("Scout", 2, 4f);
 		Enemy near = WeaponTests.Spawn("Scout", 2, 4.5f);
 		Enemy far = WeaponTests.Spawn("Scout", 2, 5.5f);
-		Hit(burning, 20, DamageSystem.DamageType.Fire);
+		Hit(burning, 20, DamageSystem.DamageType.Fire, firstFire);
 		Assert.Equal(56, burning.Defense.Health);
 		Run("run 1");
 		Hit(burning, 20, DamageSystem.DamageType.Fire);
-		Run("run 1.2");
+		Run("run " + deathAfter);
 		Hit(burning, 60, DamageSystem.DamageType.Normal);
 		Assert.False(burning.gameObject.activeSelf);
 		Run("run 4.5");
-		Assert.Equal(50, near.Defense.Health);
+		Assert.Equal(nearHealth, near.Defense.Health);
 		Assert.Equal(60, far.Defense.Health);
-	}
-
-	/// <summary>
-	/// A ship burns from a fire's hit until the fire ends (a later hit sets a new end); one whose fire
-	/// has ended spreads none when it dies later, even if an earlier, longer fire ticked past that end.
-	/// </summary>
-	[Fact]
-	public void AShipWhoseFireHasEndedSpreadsNoFireOnDeath()
-	{
-		OpenTestLevel();
-		Enemy burnt = WeaponTests.Spawn("Scout", 2, 4f);
-		Enemy near = WeaponTests.Spawn("Scout", 2, 4.5f);
-		Hit(burnt, 10, DamageSystem.DamageType.Fire, 4f);
-		Run("run 1");
-		Hit(burnt, 10, DamageSystem.DamageType.Fire);
-		Run("run 3.5");
-		Hit(burnt, 60, DamageSystem.DamageType.Normal);
-		Assert.False(burnt.gameObject.activeSelf);
-		Run("run 4.5");
-		Assert.Equal(60, near.Defense.Health);
 	}
 
 	/// <summary>

@@ -26,8 +26,8 @@ public abstract class HostTest : IDisposable
 	}
 
 	/// <summary>
-	/// Objects of the last test that subscribed to a game's static event for good (the store loaders
-	/// do, in Awake) are destroyed now; a new game does not hear from them.
+	/// Objects of the last test that subscribed to a game's static event for good (the ad manager
+	/// does, in Init) are destroyed now; a new game does not hear from them.
 	/// </summary>
 	static void DropDestroyedListeners()
 	{
