@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Job 13: stat updates check the achievements, which go to the Google Play stand-in (never signed
+/// Stat updates check the achievements, which go to the Google Play stand-in (never signed
 /// in, so every request fails); their state is saved and loaded through GameDataManager, and reset.
 /// </summary>
 public class AchievementTests : HostTest

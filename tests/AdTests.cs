@@ -4,7 +4,7 @@ using Soomla.Store.norlavia;
 using Xunit;
 
 /// <summary>
-/// Job 14: the ad manager through the ad stand-ins, which never have an ad to show.
+/// The ad manager through the ad stand-ins, which never have an ad to show.
 /// </summary>
 public class AdTests : HostTest
 {

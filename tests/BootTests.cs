@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: the splash screen initializes the boot singletons and loads the main menu.
+/// The splash screen initializes the boot singletons and loads the main menu.
 /// </summary>
 public class BootTests : HostTest
 {

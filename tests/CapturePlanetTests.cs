@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 17: the capture-planet mini-game played again; each start counts afresh, and a capture is
+/// The capture-planet mini-game played again; each start counts afresh, and a capture is
 /// counted once for its planet and logs the stats the capture achievements wait for.
 /// </summary>
 public class CapturePlanetTests : HostTest

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 11: the difficulty chooser of the stage offered after a completed one, with its locks and
+/// The difficulty chooser of the stage offered after a completed one, with its locks and
 /// ticks from the saved completions.
 /// </summary>
 public class DifficultyTests : HostTest

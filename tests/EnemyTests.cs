@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 6: the stage's ships come down their lanes; damage types, shields, fire, EMP, death and
+/// The stage's ships come down their lanes; damage types, shields, fire, EMP, death and
 /// crashes into units follow the rules of Enemy, DefenseUnit and Shield.
 /// </summary>
 public class EnemyTests : HostTest

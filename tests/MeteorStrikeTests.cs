@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 8: the level's meteor strike button, confirmed, strikes the enemies with one meteor strike
+/// The level's meteor strike button, confirmed, strikes the enemies with one meteor strike
 /// held, or opens the store on the power-ups when none is.
 /// </summary>
 public class MeteorStrikeTests : HostTest

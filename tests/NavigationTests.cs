@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 2: levels load behind the loading fade, the test level with its background, fast tracking,
+/// Levels load behind the loading fade, the test level with its background, fast tracking,
 /// pause and unpause, restart, and quit.
 /// </summary>
 public class NavigationTests : HostTest

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 12: the stage objectives dialog pauses play; an objective gone over its limit loses the stage
+/// The stage objectives dialog pauses play; an objective gone over its limit loses the stage
 /// with its text.
 /// </summary>
 public class ObjectiveTests : HostTest

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 4: units placed from the level's slots on its pods, paid for in crystals and power.
+/// Units placed from the level's slots on its pods, paid for in crystals and power.
 /// </summary>
 public class PlacementTests : HostTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 7: a click on a pod holding a weapon opens its power-ups menu; a power-up used takes one from
+/// A click on a pod holding a weapon opens its power-ups menu; a power-up used takes one from
 /// the store, works for its duration and locks its button; selling refunds a fifth and frees the pod.
 /// </summary>
 public class PowerUpTests : HostTest

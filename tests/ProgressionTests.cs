@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Job 10: XP given raises the level on XPLevelHelper's curve; the main menu's XP bar and button
+/// XP given raises the level on XPLevelHelper's curve; the main menu's XP bar and button
 /// follow, the level-up menu shows its unlocks, and an upgrade's unlock level is announced.
 /// </summary>
 public class ProgressionTests : HostTest

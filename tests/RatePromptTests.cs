@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: the rate prompt is answered by a tap on the device's dialog.
+/// The rate prompt is answered by a tap on the device's dialog.
 /// </summary>
 public class RatePromptTests : HostTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 17: info panels, the capture-planet mini-game and the developer commands (GeneralHelperMethods).
+/// Info panels, the capture-planet mini-game and the developer commands (GeneralHelperMethods).
 /// </summary>
 public class ServicesTests : HostTest
 {

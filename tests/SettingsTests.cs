@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 16: the settings menu's sliders and toggle set the AudioManager mixer and are saved on close.
+/// The settings menu's sliders and toggle set the AudioManager mixer and are saved on close.
 /// </summary>
 public class SettingsTests : HostTest
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 3: a stage played from the unit select menu to the won or failed menu, and a stage with
+/// A stage played from the unit select menu to the won or failed menu, and a stage with
 /// pre-assigned weapons.
 /// </summary>
 public class StageTests : HostTest

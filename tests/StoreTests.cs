@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 15: the store window, its tabs and their product lists; power-ups are bought with coins and
+/// The store window, its tabs and their product lists; power-ups are bought with coins and
 /// real-money purchases are never paid.
 /// </summary>
 public class StoreTests : HostTest

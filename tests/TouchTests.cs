@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 18: a swipe (UITouchControl.uiSwipe) collects a production module's stock; a bouncing body
+/// A swipe (UITouchControl.uiSwipe) collects a production module's stock; a bouncing body
 /// (VELTEREL_BallBounce2D) reflects off colliders with the listed tags, as the rebound shell off ships.
 /// </summary>
 public class TouchTests : HostTest

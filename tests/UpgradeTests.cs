@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 9: the store's Weapons tab lists the weapons with their stats, locks and upgrade chain, and
+/// The store's Weapons tab lists the weapons with their stats, locks and upgrade chain, and
 /// buys a weapon's next level with coins or a skill point.
 /// </summary>
 public class UpgradeTests : HostTest

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 20: VELTEREL_Utilities, VELTEREL_Strings and XPLevelHelper.
+/// VELTEREL_Utilities, VELTEREL_Strings and XPLevelHelper.
 /// </summary>
 public class UtilitiesTests : HostTest
 {

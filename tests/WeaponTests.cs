@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 5: a weapon placed on a pod sees an enemy coming down its lane, fires on its own cycle and
+/// A weapon placed on a pod sees an enemy coming down its lane, fires on its own cycle and
 /// kills it, with the stats and the look of its saved upgrade level.
 /// </summary>
 public class WeaponTests : HostTest

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 19: XMLEncrypter encrypts and decrypts PlanetSystemDetails.xml in place, each skipping when
+/// XMLEncrypter encrypts and decrypts PlanetSystemDetails.xml in place, each skipping when
 /// already done. It works on a copy of the file, never on the game's own data file.
 /// </summary>
 public class XmlEncrypterTests : HostTest
