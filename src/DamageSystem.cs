@@ -23,7 +23,7 @@ public class DamageSystem : MonoBehaviour
 	/// decide about shields, fire ticks, EMP and lower their own health. An object with no
 	/// IDamageType (a shield) loses the points straight away, whatever the type.
 	/// </summary>
-	public void RecieveDamage(int dmg, ObjectData od, DamageType type, float duration)
+	public void ReceiveDamage(int dmg, ObjectData od, DamageType type, float duration)
 	{
 		IDamageType[] damageTypes = GetComponents<IDamageType>();
 		if (damageTypes.Length == 0)
@@ -49,7 +49,7 @@ public class DamageSystem : MonoBehaviour
 	/// </summary>
 	public void CauseDamage(int dmg, GameObject target, DamageType type, float duration)
 	{
-		target.GetComponent<DamageSystem>().RecieveDamage(dmg, Singleton<GameManager>.Instance.GetObjectDataFor(target), type, duration);
+		target.GetComponent<DamageSystem>().ReceiveDamage(dmg, Singleton<GameManager>.Instance.GetObjectDataFor(target), type, duration);
 	}
 	#endregion
 }

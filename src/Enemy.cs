@@ -298,11 +298,11 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
         yield return null;
         if (!isShield && !isMotherShip)
         {
-            _damage.RecieveDamage(400, _objData, DamageSystem.DamageType.Normal, 1);
+            _damage.ReceiveDamage(400, _objData, DamageSystem.DamageType.Normal, 1);
         }
         else if (!isShield && isMotherShip)
         {
-            _damage.RecieveDamage(100, _objData, DamageSystem.DamageType.Normal, 1);
+            _damage.ReceiveDamage(100, _objData, DamageSystem.DamageType.Normal, 1);
         }
         else if (isShield && !isMotherShip)
         {

@@ -64,13 +64,13 @@ public class EnemySpawner : MonoBehaviour {
 
     void OnEnable()
     {
-        GameManager.startSpawningEnemies += HandlestartsSpawningEnemies;
+        GameManager.startSpawningEnemies += HandlestartSpawningEnemies;
         GameManager.loadStageParameters += HandleloadStageParameters;
     }
 
     void OnDisable()
     {
-        GameManager.startSpawningEnemies -= HandlestartsSpawningEnemies;
+        GameManager.startSpawningEnemies -= HandlestartSpawningEnemies;
         GameManager.loadStageParameters -= HandleloadStageParameters;
     }
 
@@ -80,7 +80,7 @@ public class EnemySpawner : MonoBehaviour {
         ENEMY_LEVEL_PARAM_B = stageProps.EnemyLevelFactorB;
     }
 
-    void HandlestartsSpawningEnemies()
+    void HandlestartSpawningEnemies()
     {
         StartCoroutine(SpawnerLooper());
     }

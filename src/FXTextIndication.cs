@@ -18,7 +18,7 @@ public class FXTextIndication : MonoBehaviour, IReset {
     /// Color is nullable because a Color default cannot be a compile-time constant; null means
     /// white.
     /// </summary>
-    public void Initialize(string message, float lifetTime = 1.5f, int fontSize = 30, Color? color = null)
+    public void Initialize(string message, float lifeTime = 1.5f, int fontSize = 30, Color? color = null)
     {
         if (color == null)
             color = Color.white;
@@ -26,8 +26,8 @@ public class FXTextIndication : MonoBehaviour, IReset {
         text.fontSize = fontSize;
         text.color = (Color)color;
 
-        LeanTween.value(gameObject, SetTextAlpha, 1, 0, lifetTime).setOnComplete(OnIndicationComplete);
-        LeanTween.move(gameObject, new Vector3(transform.position.x, transform.position.y + 0.5f, 0), lifetTime);
+        LeanTween.value(gameObject, SetTextAlpha, 1, 0, lifeTime).setOnComplete(OnIndicationComplete);
+        LeanTween.move(gameObject, new Vector3(transform.position.x, transform.position.y + 0.5f, 0), lifeTime);
     }
 
     void SetTextAlpha(float alpha)

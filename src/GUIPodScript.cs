@@ -12,7 +12,7 @@ using System.Collections.Generic;
 public class GUIPodScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler, IPointerUpHandler , IDragDrop {
 
     //Event to let the world know that this slot accepted a dropped object
-    public delegate void SlotItemDropped(GameObject dropppedObj);
+    public delegate void SlotItemDropped(GameObject droppedObj);
     /// <summary>
     /// Static, so every enabled pod hears every drop. Each pod subscribes its own handler, which
     /// hides every pod's indicator once any slot accepts a unit.
@@ -247,7 +247,7 @@ public class GUIPodScript : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
        PodIndicator.SetActive(false);
     }
 
-    void HandleslotItemDropped(GameObject dropppedObj){
+    void HandleslotItemDropped(GameObject droppedObj){
 
         PodIndicator.SetActive(false);
     }

@@ -766,7 +766,7 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
         return UpgradeIconsDict[level];
     }
 
-    public Sprite GetEmtptyIcon(){
+    public Sprite GetEmptyIcon(){
         return UpgradeIconsDict[UpgradeChain.UnitUpgradeLevel.one];
     }
     #endregion
@@ -854,14 +854,14 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
     /// from the inventory before the strike starts. Tutorial stages never check or spend the
     /// balance. True is reported as soon as the strike is scheduled, before any meteor lands.
     /// </summary>
-    public void CallMeteorStrike(Action<bool> isSuccesCallback)
+    public void CallMeteorStrike(Action<bool> isSuccessCallback)
     { 
 
         if (!CurrentGame.currentStage.isTutorial)
         {
             if (ResourceManager.Instance.GetVirtualGoodBalance(Soomla.Store.norlavia.StoreAssets.METEOR_STRIKE_ID) <= 0)
             {
-                isSuccesCallback(false);
+                isSuccessCallback(false);
                 OpenStoreInMainLevel(StoreUI.StoreTabs.PowerUps);
                 return;
             }
@@ -886,7 +886,7 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
         meteorStrikeCoroutine = StartCoroutine(StrikeMeteors(enemies));
         Singleton<GameStatistics>.Instance.LogIncreasingStat("STAT_METEOR_STRIKES_CALLED", 1);
 
-        isSuccesCallback(true);
+        isSuccessCallback(true);
     }
 
     /// <summary>

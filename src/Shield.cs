@@ -16,7 +16,7 @@ public class Shield : MonoBehaviour,IReset,IPreDeath
 	private Collider2D col2d;
     private Color col;
 	private Color defaultCol;
-	private Enemy assoicatedEnemyUnit;
+	private Enemy associatedEnemyUnit;
 	private DefenseUnit associatedDefenseUnit;
 	private Vector3 originalScale;
 	
@@ -111,7 +111,7 @@ public class Shield : MonoBehaviour,IReset,IPreDeath
 		col2d.enabled = true;
 		enemyScript.isShield = true;
 		enemyScript.ShieldScript = this;
-		assoicatedEnemyUnit = enemyScript;
+		associatedEnemyUnit = enemyScript;
 	}
 
 
@@ -176,11 +176,11 @@ public class Shield : MonoBehaviour,IReset,IPreDeath
 	public void PreDeath ()
 	{
 		// Links are cleared on both sides so the owner no longer points at a dead shield.
-		if(assoicatedEnemyUnit!=null)
+		if(associatedEnemyUnit!=null)
 		{
-			assoicatedEnemyUnit.isShield = false;
-			assoicatedEnemyUnit.ShieldScript=null;
-			assoicatedEnemyUnit.ShieldObject = null;
+			associatedEnemyUnit.isShield = false;
+			associatedEnemyUnit.ShieldScript=null;
+			associatedEnemyUnit.ShieldObject = null;
 		}
 		if(associatedDefenseUnit!=null)
 		{
@@ -189,7 +189,7 @@ public class Shield : MonoBehaviour,IReset,IPreDeath
 			associatedDefenseUnit.ShieldEnded(gameObject);
 		}
 		// Fields are nulled so a reused pooled shield cannot unlink a previous owner.
-		assoicatedEnemyUnit = null;
+		associatedEnemyUnit = null;
 		associatedDefenseUnit = null;
 	}
 	
@@ -207,7 +207,7 @@ public class Shield : MonoBehaviour,IReset,IPreDeath
 	/// <param name="dmgPts">Dmg points.</param>
 	public void DealDamage(int dmgPts)
 	{
-		damage.RecieveDamage (dmgPts, objData, DamageSystem.DamageType.Normal, 1f);
+		damage.ReceiveDamage (dmgPts, objData, DamageSystem.DamageType.Normal, 1f);
 	}
 
 	public void ResetToDefaults ()

@@ -141,7 +141,7 @@ public class SingleShootAmmo : MonoBehaviour, IReset
 		{
 			hitsLeft--;
 			DamageSystem target = col.gameObject.GetComponentInParent<DamageSystem>();
-			target.RecieveDamage(DamagePoints, Singleton<GameManager>.Instance.GetObjectDataFor(target.gameObject), damageType, damageDuration);
+			target.ReceiveDamage(DamagePoints, Singleton<GameManager>.Instance.GetObjectDataFor(target.gameObject), damageType, damageDuration);
 
 			if (hitsLeft == 0)
 			{

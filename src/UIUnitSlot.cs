@@ -51,7 +51,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 
     public delegate void UnitSlotSelected(SlotType slotType);                       // Action that gets invoked when a slot is selected
     public static event UnitSlotSelected unitSlotSelected;                          // Reference to the UnitSlotSelected action
-    public static event UnitSlotSelected unitSlotDeselcted;                          // Reference to the UnitSlotSelected action for deselection
+    public static event UnitSlotSelected unitSlotDeselected;                          // Reference to the UnitSlotSelected action for deselection
     public static event Action<GameObject> uiSlotTouched;                           // A UI Slot has been touched
     public static event Action<GameObject> uiWeaponSlotSelectable;                  // A weapon slot is selectable
     public static event Action<GameObject> uiModuleSlotSelectable;                  // A modules slot is selectable
@@ -60,7 +60,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     #region Components
     private Image slotBG;                                                           // Reference to the image component of the current slot
     private Button slotButton;                                                      // Reference to the button component of the current slot
-    private GameObject dragginObject;
+    private GameObject draggingObject;
     private GameManager gameManager;
     #endregion
 
@@ -130,11 +130,11 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     }
 
     // Handler for GUIPodScript.slotItemDropped
-    private void HandleslotItemDropped(GameObject dropppedObj)
+    private void HandleslotItemDropped(GameObject droppedObj)
     {
         // Every slot receives every drop. Only slots whose UnitName matches the dropped object's
         // name pay the cost and cool down, so two slots with the same unit would both pay.
-        if(dropppedObj.name.Equals(UnitName))
+        if(droppedObj.name.Equals(UnitName))
         {
             Singleton<ResourceManager>.Instance.DecreaseCrystals(resReq);
             Singleton<ResourceManager>.Instance.DecreasePower(powerReq);
@@ -225,7 +225,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             this.UnitName = null;
             this.UnitTagName = null;
             this.unitAssigned = false;
-            icon.sprite = gameManager.GetEmtptyIcon();
+            icon.sprite = gameManager.GetEmptyIcon();
             this.resReq = 0;
             this.powerReq = 0;
             this.rechargeTime = 0;
@@ -241,7 +241,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         ResetSlotParams();
         ResetUpgLevelIcon();
         HideResourceRequiredObject();
-        EnabelSlot();
+        EnableSlot();
     }
 
     // Reset only some of the required params
@@ -340,9 +340,9 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             else if(gameManager.constants.currentSelectedUnitObject != null && clicked == true && inside == true)
             {
                 gameManager.constants.ReturnSelectedUnitObject();                   // A unit is selected and the item is selected again with a single click. Return the unit
-                if (unitSlotDeselcted != null)                                               //Check for unit seelcted event
+                if (unitSlotDeselected != null)                                               //Check for unit seelcted event
                 {
-                    unitSlotDeselcted(this.slotType);                                        //Raise the event
+                    unitSlotDeselected(this.slotType);                                        //Raise the event
                 }
             }
             // Stops any running StartDrag loop. That loop has no exit of its own.
@@ -465,7 +465,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             // While cooling down, enabling is left to CooldownFinished, which calls this again.
             if (!isCoolingDown && isPodAvailable)                           //Check if the unit is not cooling down
             {
-                EnabelSlot();
+                EnableSlot();
             }
             else if (!isCoolingDown && !isPodAvailable)                     // If the slot is empty also disable the slot and make it unintetractable
             {
@@ -530,7 +530,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     }
 
     // Bring back the slot to be interactable again.
-    private void EnabelSlot()
+    private void EnableSlot()
     {
         icon.color = slotButton.colors.normalColor;
         slotBG.color = slotButton.colors.normalColor;

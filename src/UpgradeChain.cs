@@ -290,8 +290,8 @@ public class UpgradeChain : MonoBehaviour {
 			Singleton<GeneralPool> .Instance.returnItemToPool (units [i]);
 		}
 		units.Clear ();
-		UnitIcon.sprite = Singleton<GameManager> .Instance .GetEmtptyIcon ();
-		CurrentLevelIcon.sprite = Singleton<GameManager> .Instance .GetEmtptyIcon ();
+		UnitIcon.sprite = Singleton<GameManager> .Instance .GetEmptyIcon ();
+		CurrentLevelIcon.sprite = Singleton<GameManager> .Instance .GetEmptyIcon ();
 		UnitNameText.text = string.Empty;
 		CrystalsText.text = string.Empty;
 		PowerText.text = string.Empty;

@@ -194,7 +194,7 @@ public class UpgradeChainItem : MonoBehaviour{
 		GameObject upgConfirm = Singleton<GeneralPool> .Instance .getItemFromPool (Tags.GameTags.UI,"UpgradeChainItemConfirm");
 		// The confirm popup has already charged coins or skill points before it calls back with
 		// true.
-		upgConfirm.GetComponent<UpgradeChainItemConfirm> ().Inititalize (coinsCost,skillCost,(isConfirm)=>{
+		upgConfirm.GetComponent<UpgradeChainItemConfirm> ().Initialize (coinsCost,skillCost,(isConfirm)=>{
 			if(isConfirm){
 				SetLevel ();
 			}

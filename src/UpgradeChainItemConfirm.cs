@@ -15,7 +15,7 @@ public class UpgradeChainItemConfirm : MonoBehaviour,IReset {
 	int coinsCost;
 	Action<bool> callBackStatus;
 
-	public void Inititalize(int coins,int skill,Action<bool> callBack)
+	public void Initialize(int coins,int skill,Action<bool> callBack)
 	{		
 		skillCost = skill;
 		coinsCost = coins;

@@ -300,11 +300,11 @@ public class VELTEREL_AchievementsManager : Singleton<VELTEREL_AchievementsManag
         achievementDetailsDict.Add(achID, ach);
     }
 
-    void CheckAchievements(string updatedStatID, GameStat updatedStat, int amounttAdded){
+    void CheckAchievements(string updatedStatID, GameStat updatedStat, int amountAdded){
         if(achievementsDictionary.ContainsKey(updatedStatID)){
             List<VELTEREL_Achievement> achievements = achievementsDictionary[updatedStatID];
             for(int i =0; i < achievements.Count; i++){
-                ProcessAchievement(achievements[i],updatedStat, amounttAdded);
+                ProcessAchievement(achievements[i],updatedStat, amountAdded);
             }
         }
     }

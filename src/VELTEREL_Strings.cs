@@ -31,7 +31,7 @@ public class VELTEREL_Strings
     public const string ModuleTutorial = "ModuleTutorial";
     public const string WeaponSlotTutorial = "WeaponSlotTutorial";
     public const string ModuleSlotTutorial = "ModuleSlotTutorial";
-    public const string MeteorStrikeTuorial = "MeteorStrikeTutorial";
+    public const string MeteorStrikeTutorial = "MeteorStrikeTutorial";
     public const string PlanetScanTutorial = "PlanetScanTutorial";
     public const string PlanetSelectTutorial = "PlanetSelectTutorial";
     public const string PlanetUnlockTutorial = "PlanetUnlockTutorial";

@@ -11,7 +11,7 @@ public class EnemyTests : HostTest
 	// What a shot of this type does on hitting the ship
 	static void Hit(Enemy enemy, int damage, DamageSystem.DamageType type, float duration = 2f)
 	{
-		enemy.Damage.RecieveDamage(damage, enemy.ObjData, type, duration);
+		enemy.Damage.ReceiveDamage(damage, enemy.ObjData, type, duration);
 	}
 
 	[Fact]
