@@ -258,7 +258,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
     /// Replaces any shield already attached, so a near-death shield returns the starting one to the
     /// pool instead of stacking.
     /// </summary>
-    void ShieldItUp(GameObject shield, int sh)
+    void ShieldItUp(GameObject shield, int shieldPoints)
     {
         if (ShieldObj != null)
             Singleton<GeneralPool>.Instance.returnItemToPool(ShieldObj);
@@ -270,7 +270,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
             ShieldObj.transform.SetParent(gameObject.transform);
             ShieldObj.transform.rotation = transform.rotation;
             ShieldObj.transform.localPosition = Vector3.zero;
-            tmpShield.Initialize(sh, this);
+            tmpShield.Initialize(shieldPoints, this);
         }
     }
     #endregion    

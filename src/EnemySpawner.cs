@@ -48,7 +48,7 @@ public class EnemySpawner : MonoBehaviour {
     /// </summary>
     Queue<int> enemyLevelsQueue = new Queue<int>();
 
-    #region four stars lord
+    #region Enemy Level Parameters
     float ENEMY_LEVEL_PARAM_A;
     float ENEMY_LEVEL_PARAM_B;    
     #endregion

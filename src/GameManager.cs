@@ -733,8 +733,8 @@ public class GameManager : Singleton<GameManager>, IInitCallBack {
 	}
 
 	public void OpenQuestsMenu(){
-		var qme = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.UI, "UIProfile");
-		qme.GetComponent<UIProfile>().OpenQuestsTab();
+		var profileMenu = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.UI, "UIProfile");
+		profileMenu.GetComponent<UIProfile>().OpenQuestsTab();
 	}
 
 	#endregion

@@ -86,11 +86,11 @@ public class UpgradeChainItem : MonoBehaviour{
 
 	void GetStatusOfThisItemBasedOnLevel(UpgradeChain.UnitUpgradeLevel lvl,int rank)
 	{
-		int maxNumberOfLevels = UpgradeChain.GetMaxRankOfUpgradeLevels ();
+		int maxRank = UpgradeChain.GetMaxRankOfUpgradeLevels ();
 		int chainRank = (int)chainItemLevel;
 
 		// The last level has no next level, so its connector is hidden.
-		if (chainRank == maxNumberOfLevels) {
+		if (chainRank == maxRank) {
 			NextLevelConnector.gameObject.SetActive (false);
 		}
 

@@ -24,21 +24,21 @@ public class VELTEREL_Utilities
     }
 
     /// <summary>
-    /// Draws maxRange distinct items by a partial shuffle that reorders valuesPool in place.
+    /// Draws count distinct items by a partial shuffle that reorders valuesPool in place.
     /// Returns null if more items are asked for than the pool holds. For example, with 5 items and
-    /// maxRange 2, the first pick is from 0..4 and is moved to index 4, then the second is from
+    /// count 2, the first pick is from 0..4 and is moved to index 4, then the second is from
     /// 0..3.
     /// </summary>
-    public static List<T> GetRandomUniqueValues<T>(int minRange, int maxRange, List<T> valuesPool)
+    public static List<T> GetRandomUniqueValues<T>(int minRange, int count, List<T> valuesPool)
     {
-        if (maxRange <= valuesPool.Count)
+        if (count <= valuesPool.Count)
         {
             List<T> retrievedValues = new List<T>();
 
             int upperBound = valuesPool.Count - 1;
 
             //swap method to avoid duplications
-            for (int i = 0; i < maxRange; i++)
+            for (int i = 0; i < count; i++)
             {
                 // The int Range upper bound is exclusive, hence the +1.
                 int randInt = UnityEngine.Random.Range(minRange, upperBound + 1);
