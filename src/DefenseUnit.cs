@@ -158,7 +158,7 @@ public class DefenseUnit : MonoBehaviour, IReset, IInitialize, IDamageType, IPre
 	{
 		// Only units carrying this tag turn toward the mothership; the motherShipInSight check
 		// stops a second alive event from starting another tween and follow coroutine.
-		if (parent.CompareTag(Tags.TagValues[1]) && !motherShipInSight)
+		if (parent.CompareTag(Tags.TagValues[(int)Tags.GameTags.Weapon]) && !motherShipInSight)
 		{
 			motherShipInSight = true;
 
@@ -263,11 +263,11 @@ public class DefenseUnit : MonoBehaviour, IReset, IInitialize, IDamageType, IPre
 
 	void OnTriggerEnter2D(Collider2D col)
 	{
-		if (col.gameObject.CompareTag(Tags.TagValues[3]))
+		if (col.gameObject.CompareTag(Tags.TagValues[(int)Tags.GameTags.Enemy]))
 		{
 			// Units with either of these tags ignore this contact completely and take neither
 			// death nor shield loss.
-			if (gameObject.CompareTag(Tags.TagValues[22]) || gameObject.CompareTag(Tags.TagValues[0]))
+			if (gameObject.CompareTag(Tags.TagValues[(int)Tags.GameTags.WeaponObjective]) || gameObject.CompareTag(Tags.TagValues[(int)Tags.GameTags.WeaponModule]))
 			{
 				return;
 			}

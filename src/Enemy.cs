@@ -242,7 +242,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.CompareTag(Tags.TagValues[1]))
+        if (other.gameObject.CompareTag(Tags.TagValues[(int)Tags.GameTags.Weapon]))
         {
             StartCoroutine(CrashWithWeapon(other.gameObject));
         }
@@ -406,7 +406,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
     /// </summary>
     void CheckForNearbyEnemiesAndDealFireDamage(int dmgPts)
     {
-        Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position, 0.5f, (int)Singleton<GameManager>.Instance.constants.enemyMask);
+        Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position, 0.5f, Singleton<GameManager>.Instance.constants.enemyMask);
         for (int i = 0; i < cols.Length; i++)
         {
             if (cols[i].gameObject != this.gameObject)
@@ -502,7 +502,7 @@ public class Enemy : MonoBehaviour, IReset, IDamageType, IPreDeath
             {
                 RaycastHit2D hit = new RaycastHit2D();
                 if (fireIfPresent)
-                    hit = Physics2D.Linecast(transform.position, target.transform.position, (int)Singleton<GameManager>.Instance.constants.dunitMask);
+                    hit = Physics2D.Linecast(transform.position, target.transform.position, Singleton<GameManager>.Instance.constants.dunitMask);
                 if (hit.collider != null || !fireIfPresent)
                 {
                     for (int i = 0; i < WeaponAmmoSpawnPoints.Count; i++)

@@ -87,7 +87,7 @@ public class GeneralPool : Singleton<GeneralPool>
 		}
 		else
 		{
-			item = (GameObject)Instantiate(prefab, transform);
+			item = Instantiate(prefab, transform);
 			prefabNameOfItem.Add(item, name);
 		}
 		item.name = name;

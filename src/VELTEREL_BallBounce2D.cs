@@ -56,7 +56,7 @@ public class VELTEREL_BallBounce2D : MonoBehaviour
 			// Reflects about the first contact normal at a fixed speed of 5. With no movement
 			// since the last step, the normalized direction is zero and the body stops.
 			Vector3 norm = col.contacts[0].normal;
-			Vector3 fwd = ((Vector2)velocity).normalized;
+			Vector3 fwd = velocity.normalized;
 			Vector3 reflect = Vector3.Reflect(fwd, norm).normalized;
 			rb2d.velocity = new Vector2(reflect.x, reflect.y) * speed;
 		}

@@ -85,7 +85,7 @@ public class WormholeWeapon : MonoBehaviour, IReset, IInitialize, IWeapon
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.CompareTag(Tags.TagValues[3]))
+        if (col.gameObject.CompareTag(Tags.TagValues[(int)Tags.GameTags.Enemy]))
         {
             SuckEnemyToNetherworld(col.gameObject);
         }
