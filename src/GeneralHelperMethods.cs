@@ -444,8 +444,7 @@ public class GeneralHelperMethods : MonoBehaviour {
     public void SetCurrentPlanet(string planetName)
     {
         // Matching ignores case. An unknown name throws.
-        MyUniverse.Planets e = (MyUniverse.Planets)System.Enum.Parse(typeof(MyUniverse.Planets), planetName, true);
-        CurrentGame.currentPlanet = e;
+        CurrentGame.currentPlanet = (MyUniverse.Planets)System.Enum.Parse(typeof(MyUniverse.Planets), planetName, true);
     }
 
     public void SetCurrentEnemyBatch(string enemyBatch)

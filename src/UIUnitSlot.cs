@@ -318,8 +318,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             // there, otherwise the unit is returned.
             if(gameManager.constants.currentSelectedUnitObject != null && clicked == false && inside == false )
             {   // Use click to drag the item outside of the slot. Which means this item is going to be clicked but the finger is going to let go outside of the slot container
-                var position = data.position;                
-                var uizone = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(position), gameManager.constants.UIMask);
+                var uizone = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(data.position), gameManager.constants.UIMask);
                 if(uizone == null)
                 {
                     gameManager.constants.ReturnSelectedUnitObject();
@@ -422,8 +421,7 @@ public class UIUnitSlot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         this.UnitName = name;
         var myUnit = Singleton<UnitDetails>.Instance.GetUnitWeapon(name);
         this.UnitTagName = myUnit.type.ToString();
-        var iconForUnit = Singleton<SpritesManager>.Instance.GetIconForUnit(this.UnitName);        
-        icon.sprite = iconForUnit;
+        icon.sprite = Singleton<SpritesManager>.Instance.GetIconForUnit(this.UnitName);
         this.unitAssigned = true;
         this.resReq = myUnit.ResourceRequired;
         this.powerReq = myUnit.PowerRequired;

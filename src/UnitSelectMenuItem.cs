@@ -185,8 +185,7 @@ public class UnitSelectMenuItem : MonoBehaviour, IPointerClickHandler, IReset
         unit = Singleton<UnitDetails>.Instance.GetUnitWeapon(unitName);
         gameObject.name = unitName;
         type = itemType;
-        Sprite unitIcon = Singleton<SpritesManager>.Instance.GetIconForUnit(unitName);
-        icon.sprite = unitIcon;
+        icon.sprite = Singleton<SpritesManager>.Instance.GetIconForUnit(unitName);
         CheckForLock();
         CurrentUPGLevelIcon.sprite = Singleton<GameManager>.Instance.GetIconForUpgradeLevel(Singleton<GameDataManager>.Instance.GetUnitUpgradeLevel(unitName));
         SelectIndicator.SetActive(false);

@@ -255,8 +255,7 @@ public class UpgradeChain : MonoBehaviour {
 	public static int GetMaxRankOfUpgradeLevels()
 	{		
 		// Returns the highest enum value, 4 for five, not the number of levels.
-		int maxVal = Enum.GetValues (typeof(UpgradeChain.UnitUpgradeLevel)).Cast<int> ().Max ();
-		return maxVal;
+		return Enum.GetValues (typeof(UpgradeChain.UnitUpgradeLevel)).Cast<int> ().Max ();
 	}
 
 	void LoadUpgradeDetails(string unit,UpgradeChain.UnitUpgradeLevel level)

@@ -132,9 +132,7 @@ public class VELTEREL_Utilities
 			offsetDueToYScale = scaler.referenceResolution.y / (float)Screen.height;
 		}
             
-        Vector2 scaledPos = new Vector2(pos.x * offsetDueToXScale, pos.y*offsetDueToYScale);
-
-		return scaledPos;
+		return new Vector2(pos.x * offsetDueToXScale, pos.y*offsetDueToYScale);
     }
 
 	public static Vector2 GetScreenPosForObject(GameObject target)

@@ -51,8 +51,7 @@ public class WarpJump : MonoBehaviour
 
 	public void EnterWarp(GameObject enemy) // called in a different script when the collider is triggered
 	{
-		Collider2D tempEnemyCollider = enemy.GetComponent<Collider2D>();
-		tempEnemyCollider.enabled = false; // turns off collider on enemy so it does not trigger again.
+		enemy.GetComponent<Collider2D>().enabled = false; // turns off collider on enemy so it does not trigger again.
 		
 		enemy.transform.localScale = new Vector3(0,0,0); // sets local scale to 0 before open is done
 		WarpEnemy(enemy);

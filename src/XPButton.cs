@@ -32,6 +32,6 @@ public class XPButton : MonoBehaviour
 	public void OpenProfileMenu()
 	{
         // This only takes UIProfile from the pool; placing it is left to the pooled object.
-        GameObject go = Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.UI, "UIProfile");
+        Singleton<GeneralPool>.Instance.getItemFromPool(Tags.GameTags.UI, "UIProfile");
 	}
 }

@@ -50,10 +50,7 @@ public class XPLevelHelper
         CalcU();
 
         //Perform final calculation
-        int lvl = Mathf.FloorToInt(s + u - 0.5f);
-
-        //return Level
-        return lvl;
+        return Mathf.FloorToInt(s + u - 0.5f);
     }
 
     public static int GetCumulativeXPForLevel(int l)
@@ -62,9 +59,7 @@ public class XPLevelHelper
         int n = l * (l + 1) * (2 * l + 1);
 
         //needed XP = 25 * n/6
-        int nXP = (xpConst * n) / 6;
-
-        return nXP;
+        return (xpConst * n) / 6;
     }
 
     static void CalcG()
